@@ -7,6 +7,7 @@ public class AppStateRanking : State<ApplicationManager>
 		App.UI.Ranking.Open();
 		// Asks GameController to build the player's own high score entry after the panel opens.
 		App.GameControl.SendMessage("OnRequestCreateMyHighScore");
+		App.UI.FadeIn(null, 1f);
 	}
 	
 	public override void OnExit()

@@ -14,7 +14,7 @@ public class AppStateResult : State<ApplicationManager> {
 	private IEnumerator _OnEnter()
 	{
 		yield return new WaitForSeconds(2.0f);
-		App.GameControl.ChangeState(GameController.STATE.WAIT);
+		App.GameControl.ChangeState(GameController.STATE.RESULT);
 
 		if(Singleton<PlayerController>.I.CurrentTank != null)
 		{

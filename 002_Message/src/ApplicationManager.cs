@@ -61,6 +61,8 @@ public class ApplicationManager : Singleton<ApplicationManager>
 
 		App.GameControl.SetFaceBookData();
 
+		// タイトルメニューから始める
+		m_StateManager.Change(STATE.MENU);
 	}
 
 	public StateManager<STATE, ApplicationManager> State

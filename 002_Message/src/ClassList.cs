@@ -1,6 +1,5 @@
 using System;
 
-using Norbetec.Libs.Logs;
 
 internal class ClassListImporterUtil
 {

@@ -146,6 +146,7 @@ public class EnemyGenerator : MonoBehaviour
                                 Quaternion.identity);
 		var obj = gameObject.GetComponent<Enemy>();
         obj.IsBoss = true;
+        obj.Generator = this;
         EnemyController.I.BossObject = gameObject;
 		
 		gameObject.transform.parent = EnemyController.I.CacheTrans;

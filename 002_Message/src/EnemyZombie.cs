@@ -7,8 +7,8 @@ public class EnemyZombie : MonoBehaviour {
 	public void OnCollisionEnter(Collision collision) {
 
 		// Playerに当たったら、Damage
-		if( collision.gameObject == Player.I.CurrentTank.gameObject) {
-			Player.I.CurrentTank.Damage( DAMAGE_TOPLAYER);
+		if( collision.gameObject == PlayerController.I.CurrentTank.gameObject) {
+			PlayerController.I.CurrentTank.Damage( DAMAGE_TOPLAYER);
 			Destroy( gameObject);
 		}
 	}

@@ -240,7 +240,7 @@ public class GameController : GameControllerBase
 
     protected override int OnRequestEncordRankingSendData()
     {
-        return 0;
+        return CustomSaveData.save_field.totalKill;
     }
 
     protected override string OnRequestDecordRankingRecieveData(int data)
@@ -270,6 +270,7 @@ public class GameController : GameControllerBase
         {
             if (this.ClassList.Param[i].Score <= score)
             {
+                return this.ClassList.Param[i].ClassName;
             }
         }
         return null;

@@ -16,11 +16,15 @@ public class Game_State_Game : State<GameController>
     {
         Time.timeScale = 1;
 
-        // Leaving pause only clears the flag, so the round is not reset and the tutorial is not
-        // shown again.
+        // Leaving pause clears the flag and wakes the enemies, so the round is not reset and the
+        // tutorial is not shown again.
         if (GameController.IsPause)
         {
             GameController.IsPause = false;
+            foreach (Enemy enemy in EnemyController.I.Enemies)
+            {
+                enemy.enabled = true;
+            }
         }
         else
         {
@@ -40,6 +44,7 @@ public class Game_State_Game : State<GameController>
 
             PlayerController.I.Reset();
             GameUI.I.gameObject.SetActive(true);
+            EnemyController.I.gameObject.SetActive(true);
             GameUI.I.Reset ();
             // Player control and the mission start once the start display finishes, while the
             // first tutorial is still showing.

@@ -65,6 +65,7 @@ public class MissionController : Singleton<MissionController>
 		if( m_RescueHeli.Mode == ResuceHeli.MODE.WAIT && m_CurrentAmount > 0 )
 		{
 			ClearAndStartMission();
+			m_RescueHeli.Mode = ResuceHeli.MODE.ESCAPE;
 		}
 	}
 	
@@ -114,6 +115,7 @@ public class MissionController : Singleton<MissionController>
 	{
 		m_CurrentLevel = 0;
 		m_CurrentAmount = 0;
+		EnemyController.I.ShuffleBoss();
 	}
 	
 	public void LevelUp()
@@ -121,6 +123,7 @@ public class MissionController : Singleton<MissionController>
 		m_CurrentLevel ++;
 		// Caps the level at 49, so MissionDataList.Param must hold at least 50 rows.
 		m_CurrentLevel = Mathf.Clamp(m_CurrentLevel, 0, 49);
+		EnemyController.I.ShuffleBoss();
 	}
 	
 	public void ClearAndStartMission()
@@ -143,6 +146,7 @@ public class MissionController : Singleton<MissionController>
 		GameUI.I.ShowMissionComplete(bonusText, nowLevel, () => {
 			
 			SoundManager.I.PlaySE("MISSION_START");
+			EnemyController.I.ShuffleBoss();
 			
 			// The tutorial messages follow only the first mission clear, then the flag stays off.
 			if(m_IsTutorial)

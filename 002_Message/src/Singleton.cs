@@ -1,5 +1,4 @@
 #region using 
-using App;
 using UnityEngine;
 #endregion using
 

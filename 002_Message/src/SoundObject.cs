@@ -1,5 +1,4 @@
 using System;
-using Norbetec.Libs.Logs;
 using UnityEngine;
 
 

@@ -63,6 +63,7 @@ public class UIResult : UIRetryMenuBase
         m_ScoreBonus += Singleton<PlayerController>.I.RescueCount * 200;
 
         m_ScoreTotal += m_ScoreBonus;
+        App.GameControl.Score = m_ScoreTotal;
 
         // The whole mission total, bonus included, is added to the spendable points shown in the
         // lobby.

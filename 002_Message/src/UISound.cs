@@ -3,7 +3,6 @@
  */
 #region using 
 using System;
-using App;
 using UnityEngine;
 #endregion using
 

@@ -1,6 +1,5 @@
 #region using 
 using UnityEngine;
-using App;
 using System.Collections.Generic;
 #endregion using
 

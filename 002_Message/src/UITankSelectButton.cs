@@ -1,5 +1,4 @@
 #region using
-using App;
 using System.Linq;
 using UnityEngine;
 #endregion using

@@ -1,5 +1,4 @@
 #region using 
-using App;
 using UnityEngine;
 #endregion using
 
@@ -15,6 +14,7 @@ public class UITutorial : UIController
     [SerializeField] private Vector3    m_ToPosition;         // 終わりの場所
     [SerializeField] private UISprite[]    m_Panels;             // アナウンスの画像群
     [SerializeField] private UILabel    m_PanelNumber;        // 何枚目のパネルか
+    [SerializeField] private UIButtonMessage m_CloseButtonMessage; // 閉じるボタンの通知先
 
     private int m_CurrentCount;               // 今表示しているパネルの数
 
@@ -58,6 +58,15 @@ public class UITutorial : UIController
         m_PanelNumber.text        = (m_CurrentCount + 1).ToString();
         this.transform.localPosition = this.m_FromPosition;
         TweenPosition.Begin(this.gameObject, ANIMATION_TIME, this.m_ToPosition);
+    }
+
+    /**
+     * 閉じるボタンで呼び出し元のOnPushCloseHowToも呼ばれるようにする.
+     */
+    public void SetCloseButtonCallbackTarget(GameObject target)
+    {
+        m_CloseButtonMessage.target = target;
+        m_CloseButtonMessage.functionName = "OnPushCloseHowTo";
     }
 
     /**
