@@ -49,6 +49,7 @@ public static class Commands
 		if (error != null) output.Add(error);
 		foreach (var group in s_Events.GroupBy(e => e)) output.Add(group.Key + (group.Count() > 1 ? " (x" + group.Count() + ")" : ""));
 		s_Events.Clear();
+		if (verb == "quit") return string.Join(Environment.NewLine, output);	// the game has let go of its objects
 		Dictionary<string, string> now = Snapshot();
 		if (verb == "state") output.AddRange(now.Select(pair => Show(pair.Key, null, pair.Value)));
 		else

@@ -10,9 +10,10 @@ public abstract class RuleBase : IDisposable
 	protected const string UI = "UI Root (2D) Portrait/";
 	protected readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "rule-tests-" + Guid.NewGuid().ToString("N"));
 
+	protected RuleBase() { Directory.CreateDirectory(SaveFolder); }
+
 	protected void Boot(string mode = "game")
 	{
-		Directory.CreateDirectory(SaveFolder);
 		Scenes.Boot(mode, SaveFolder);
 		Run("frames 1");
 	}
@@ -24,6 +25,15 @@ public abstract class RuleBase : IDisposable
 	protected void ToTitle() { Boot(); Run("click " + UI + "HowTo/Button Close"); }
 	protected void ToLobby() { ToTitle(); Run("click " + UI + "Menu/Button Start"); Run("wait 1.5"); }
 	protected void StartRound() { ToLobby(); Run("click " + UI + "Robby/Grid/Tank0/Start/TankSelect_0"); Run("wait 4"); }
+
+	// A save as an earlier run left it (Boot loads it).
+	protected void Saved(int points, int tank0Level, bool tutorialDone = false)
+	{
+		PlayerPrefs.Folder = SaveFolder;
+		CustomSaveData.save_field = new CustomSaveData.SaveField { totalPoint = points, HasFinishedTutorial = tutorialDone };
+		CustomSaveData.save_field.unlockStatus[0] = tank0Level;
+		CustomSaveData.Save();
+	}
 
 	protected static T Field<T>(object target, string name)
 	{

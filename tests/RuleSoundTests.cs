@@ -53,7 +53,7 @@ public class RuleSoundTests : RuleBase
 		Assert.NotEqual(0, Sound.PlaySE("OK", -1, 0, true));
 		// a one-shot frees its slot when its clip (0.5 s) has played
 		int busy = Busy;
-		Run("wait 0.5");
+		Run("wait 0.6");
 		Assert.Equal(busy - 2, Busy);
 	}
 

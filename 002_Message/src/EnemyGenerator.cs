@@ -165,6 +165,7 @@ public class EnemyGenerator : MonoBehaviour
 		if (EnemyController.I.Enemies.Count > MAX_GENERATE) {
 			return;
 		}
+		m_GenerateTime = Time.time;
 		//射出位置の配列をシャッフル
 		Vector3[] shuffle = m_PositionList.OrderBy(i => Guid.NewGuid()).ToArray();
 		

@@ -81,6 +81,7 @@ public class GameController : GameControllerBase
 	private void Start()
 	{
 		CustomSaveData.Load();
+		SaveData.Load();
 
 		// Every state must be registered before the first Change below. STATE.NUM is a count, not
 		// a state, and is never registered.

@@ -1,0 +1,85 @@
+// Shared set-up for the job tests: the host boots the scene with its saves in a fresh temp folder, input goes in as the
+// host's typed commands, and every line the host would print (sounds, URLs, native calls) is collected.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public abstract class JobTestBase : IDisposable
+{
+	protected const string UI = "UI Root (2D) Portrait/";
+	protected readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "job-tests-" + Guid.NewGuid().ToString("N"));
+	protected readonly List<string> Lines = new List<string>();
+
+	protected JobTestBase()
+	{
+		EngineLoop.Report += Lines.Add;
+		GooglePlayGameService.Unlocked.Clear();	// a new player
+	}
+
+	public void Dispose()
+	{
+		EngineLoop.Report -= Lines.Add;
+		EngineLoop.Reset();
+		Native.InstalledPackages.Clear();
+		Native.GooglePlusSignedIn = false;
+		try { Directory.Delete(SaveFolder, true); } catch (IOException) { }
+	}
+
+	// Progress an earlier run left (its tutorial round played), written the game's own way.
+	protected void Saved(int points = 0, int kills = 0, int tank0Level = 0)
+	{
+		PlayerPrefs.Folder = SaveFolder;
+		CustomSaveData.save_field = new CustomSaveData.SaveField { totalPoint = points, totalKill = kills, HasFinishedTutorial = true };
+		CustomSaveData.save_field.unlockStatus[0] = tank0Level;
+		CustomSaveData.Save();
+	}
+
+	protected void Boot(string mode = "game")
+	{
+		Scenes.Boot(mode, SaveFolder);
+		Run("frames 1");
+	}
+
+	protected static string Run(string command) { return Commands.Execute(command); }
+	protected static void Wait(float seconds) { Run(FormattableString.Invariant($"wait {seconds}")); }
+
+	// Clicks a button under the UI root, as the host does; fails when the player could not have clicked it.
+	protected static void Click(string path)
+	{
+		string output = Run("click " + UI + path);
+		Assert.False(output.StartsWith("no object ") || output.StartsWith(UI + path + " is "), output);
+	}
+
+	protected static GameObject Find(string path) { return Commands.Find(UI + path); }
+	protected static bool Shown(string path) { GameObject go = Find(path); return go != null && go.activeInHierarchy; }
+	protected static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+	protected static string Hud(string name) { GameObject go = Commands.Find("Game/GameUI/" + name); return go.activeInHierarchy ? go.GetComponent<UILabel>().text : null; }
+	protected static ApplicationManager.STATE AppState { get { return App.State.CurrentStateNo; } }
+	protected static GameController.STATE GameState { get { return GameController.I.GetCurrentStateNo(); } }
+	protected static Tank Tank { get { return PlayerController.I.CurrentTank; } }
+
+	// What the saves on disk hold now, read back through the game's Load.
+	protected CustomSaveData.SaveField Reloaded()
+	{
+		PlayerPrefs.Folder = SaveFolder;
+		CustomSaveData.Load();
+		SaveData.Load();
+		return CustomSaveData.save_field;
+	}
+
+	// The looping music the player hears.
+	protected static IEnumerable<AudioSource> Music
+	{
+		get { return EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<AudioSource>()).Where(a => a.isPlaying && a.loop && a.clip != null); }
+	}
+	protected static string[] MusicNames { get { return Music.Select(a => a.clip.name).ToArray(); } }
+
+	protected void ToTitle() { Boot(); Click("HowTo/Button Close"); }
+	protected void ToLobby() { ToTitle(); Click("Menu/Button Start"); Wait(1.5f); }
+	protected void StartRound() { ToLobby(); Click("Robby/Grid/Tank0/Start/TankSelect_0"); Wait(4); }
+
+	protected static void Drive(float x, float z, float seconds) { Run(FormattableString.Invariant($"stick 0 {x} {z}")); Wait(seconds); Run("release 0"); }
+}

@@ -1,0 +1,361 @@
+// Rules of a round: the mission lottery, bonus time, level cap and helicopter (MissionController, ResuceHeli), the tank's
+// damage stages, flash, heal and single death (Tank), generators' waves and bosses (EnemyGenerator, EnemyController),
+// enemies' distance rules and combos (Enemy, PlayerController), pickups (Energy), pausing, the result's bonus and the class.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RuleGameplayTests : RuleBase
+{
+	static MissionController Mission { get { return MissionController.I; } }
+	static Tank PlayerTank { get { return PlayerController.I.CurrentTank; } }
+
+	[Fact]
+	public void TheEnemyLotteryFollowsTheMissionWeights()
+	{
+		StartRound();
+		Assert.All(Enumerable.Range(0, 100), _ => Assert.Equal(0, Mission.EnemyLottery()));
+		Mission.LevelUp();
+		Mission.LevelUp();
+		Assert.Equal(new[] { 5, 2, 2, 1 }, Mission.CurrentMission.Tendency);
+		var counts = new int[5];
+		for (int i = 0; i < 10000; i++) counts[Mission.EnemyLottery() + 1]++;
+		Assert.Equal(0, counts[0]);
+		Assert.InRange(counts[1], 4700, 5300);
+		Assert.InRange(counts[2], 1800, 2200);
+		Assert.InRange(counts[3], 1800, 2200);
+		Assert.InRange(counts[4], 850, 1150);
+		Mission.CurrentMission.Tendency = new List<int> { 0, 0, 0, 0 };
+		Assert.Equal(-1, Mission.EnemyLottery());
+	}
+
+	[Fact]
+	public void ClearingAtTheHeliAddsTwoNMinusOneTimesTheBonusTime()
+	{
+		StartRound();
+		float time = PlayerController.I.CurrentTime;
+		Mission.TouchRescueHeli();
+		Assert.Equal(time, PlayerController.I.CurrentTime);
+		Mission.CountUpRescue();
+		Mission.CountUpRescue();
+		Assert.Equal(1, Mission.CurrentLevel);
+		Assert.Equal(5, Mission.CurrentMission.BonusTime);
+		Mission.TouchRescueHeli();
+		Assert.Equal(time + 15, PlayerController.I.CurrentTime, 3);
+		Assert.Equal(0, Mission.CurrentAmount);
+		Assert.Contains("2 Rescued!!\nTIME +15sec", Find("Game/GameUI/MissionComplete").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void EachMissionCountsOnlyItsOwnKindOfProgress()
+	{
+		StartRound();
+		UILabel status = Find("Game/GameUI/MissionStatus").GetComponent<UILabel>();
+		Mission.CountUpZombie();
+		Mission.CountUpBoss();
+		Assert.Equal(0, Mission.CurrentAmount);
+		Mission.LevelUp();	// rush: 5 kills
+		Mission.CountUpBoss();
+		Assert.Equal(0, Mission.CurrentAmount);
+		Mission.CountUpZombie();
+		Assert.Equal("1 done so far", status.text);
+		PlayerController.I.AddTimer(30 - PlayerController.I.CurrentTime - 0.1f);
+		Mission.CountUpZombie();
+		Assert.Equal("Hurry up!", status.text);
+		for (int i = 0; i < 3; i++) Mission.CountUpZombie();
+		Assert.Equal(0, Mission.CurrentAmount);
+		Assert.Contains("TIME +45sec", Find("Game/GameUI/MissionComplete").GetComponent<UILabel>().text);
+		Mission.LevelUp();	// boss: 1 boss
+		Mission.CountUpZombie();
+		Assert.Equal(0, Mission.CurrentAmount);
+		float time = PlayerController.I.CurrentTime;
+		Mission.CountUpBoss();
+		Assert.Equal(time + 5, PlayerController.I.CurrentTime, 3);
+	}
+
+	[Fact]
+	public void WallSparksScratchTheTankAtMostOnceATenthOfASecond()
+	{
+		StartRound();
+		Tank tank = PlayerTank;
+		for (int i = 0; i < 5; i++) tank.EmitSparcle(Vector3.zero);
+		Assert.Equal(10f - 0.099999994f, tank.CurrentHealth, 5);
+		Run("frames 2");
+		tank.EmitSparcle(Vector3.zero);
+		Assert.Equal(10f - 0.099999994f, tank.CurrentHealth, 5);
+		Run("frames 2");
+		tank.EmitSparcle(Vector3.zero);
+		Assert.Equal(10f - 2 * 0.099999994f, tank.CurrentHealth, 5);
+	}
+
+	[Fact]
+	public void TheMissionLevelStopsAtTheLastRow()
+	{
+		StartRound();
+		for (int i = 0; i < 60; i++) Mission.LevelUp();
+		Assert.Equal(49, Mission.CurrentLevel);
+		Assert.Equal(50, Mission.CurrentMission.Level);
+	}
+
+	static string[] Smoke() { return PlayerTank.gameObject.GetComponentsInChildren<Transform>().Select(t => t.name).Where(n => n.StartsWith("DamageSmoke")).ToArray(); }
+
+	[Fact]
+	public void TankSmokeWorsensUnderHalfAndATenthAndHealClearsIt()
+	{
+		StartRound();
+		Tank tank = PlayerTank;
+		Assert.Equal(10f, tank.CurrentHealth);
+		tank.Damage(4.9f);
+		Run("frames 1");
+		Assert.Empty(Smoke());
+		tank.Damage(0.2f);
+		Run("frames 1");
+		Assert.Equal(new[] { "DamageSmoke_1(Clone)" }, Smoke());
+		tank.Heal(1f);
+		Run("frames 1");
+		Assert.Equal(10f, tank.CurrentHealth);
+		Assert.Empty(Smoke());
+		// a fall from full to under a tenth reaches the second stage only on the next hit
+		tank.Damage(9.5f);
+		Run("frames 1");
+		Assert.Equal(new[] { "DamageSmoke_1(Clone)" }, Smoke());
+		tank.Damage(0.01f);
+		Run("frames 1");
+		Assert.Equal(new[] { "DamageSmoke_2(Clone)" }, Smoke());
+		Assert.False(tank.IsDead);
+	}
+
+	[Fact]
+	public void ATankDiesOnceAtZeroHealth()
+	{
+		StartRound();
+		Tank tank = PlayerTank;
+		tank.Damage(100f);
+		Assert.Equal(0f, tank.CurrentHealth);
+		Assert.True(tank.IsDead);
+		Run("frames 1");
+		tank.Damage(1f);
+		Assert.Single(tank.gameObject.GetComponentsInChildren<ObjectBurner>());
+		Assert.Equal(LayerMaskDef.DynamicObstacles, tank.gameObject.layer);
+	}
+
+	[Fact]
+	public void OnlyHitsHarderThanAScratchFlashTheTank()
+	{
+		StartRound();
+		Tank tank = PlayerTank;
+		var renderers = Field<Renderer[]>(tank, "m_TankRenderers");
+		Shader normal = renderers[0].material.shader, damage = Field<Shader>(tank, "m_DamageShader");
+		tank.Damage(0.099999994f);
+		Assert.Equal(normal, renderers[0].material.shader);
+		tank.Damage(0.1f);
+		Assert.All(renderers, r => Assert.Equal(damage, r.material.shader));
+		Run("wait 0.2");
+		Assert.All(renderers, r => Assert.Equal(normal, r.material.shader));
+	}
+
+	static EnemyGenerator GeneratorAt(float x, float z)
+	{
+		return EnemyController.I.EnemyGenerators.Single(g => g.transform.position == new Vector3(x, 0, z));
+	}
+
+	[Fact]
+	public void AGeneratorSpawnsAgainOnlyWhenItsWaveIsGoneAndFifteenSecondsHavePassed()
+	{
+		StartRound();
+		EnemyGenerator generator = GeneratorAt(0, 35);
+		Collider tank = PlayerTank.collider;
+		generator.OnTriggerEnter(tank);
+		Run("frames 1");
+		List<GameObject> wave = generator.GeneratedEnemy.ToList();
+		Assert.Equal(3, wave.Count);
+		generator.OnTriggerEnter(tank);
+		Assert.Equal(wave, generator.GeneratedEnemy);
+		foreach (GameObject enemy in wave) enemy.GetComponent<Enemy>().Damage(Vector3.zero);
+		Assert.Empty(generator.GeneratedEnemy);
+		Run("wait 14.5");
+		generator.OnTriggerEnter(tank);
+		Assert.Empty(generator.GeneratedEnemy);
+		Run("wait 0.6");
+		// an enemy walking in spawns nothing; the player's tank does
+		generator.OnTriggerEnter(GeneratorAt(35, 0).collider);
+		Assert.Empty(generator.GeneratedEnemy);
+		generator.OnTriggerEnter(tank);
+		Assert.Equal(3, generator.GeneratedEnemy.Count);
+	}
+
+	[Fact]
+	public void TheBossGoesToAGeneratorWithinEightyOfTheTank()
+	{
+		StartRound();
+		PlayerTank.transform.position = new Vector3(0, 0, -70);
+		Mission.LevelUp();
+		Mission.LevelUp();
+		var chosen = new HashSet<EnemyGenerator>();
+		for (int i = 0; i < 30; i++)
+		{
+			EnemyController.I.ShuffleBoss();
+			EnemyGenerator boss = EnemyController.I.EnemyGenerators.Single(g => g.IsBoss);
+			Assert.True((boss.transform.position - PlayerTank.transform.position).magnitude < 80);
+			Assert.Equal(0, boss.BossIndex);
+			chosen.Add(boss);
+		}
+		Assert.Equal(new[] { GeneratorAt(0, -70), GeneratorAt(35, 0), GeneratorAt(-35, 0) }.OrderBy(g => g.GetInstanceID()), chosen.OrderBy(g => g.GetInstanceID()));
+		PlayerTank.transform.position = new Vector3(90, 0, -90);
+		EnemyController.I.ShuffleBoss();
+		Assert.DoesNotContain(EnemyController.I.EnemyGenerators, g => g.IsBoss);
+		// a mission without a boss clears the flag too
+		PlayerTank.transform.position = Vector3.zero;
+		EnemyController.I.ShuffleBoss();
+		Mission.StartMission();
+		Assert.DoesNotContain(EnemyController.I.EnemyGenerators, g => g.IsBoss);
+	}
+
+	[Fact]
+	public void OnlyOneBossIsOutAtATime()
+	{
+		StartRound();
+		Mission.LevelUp();
+		Mission.LevelUp();
+		EnemyGenerator first = EnemyController.I.EnemyGenerators.Single(g => g.IsBoss);
+		first.OnTriggerEnter(PlayerTank.collider);
+		Assert.True(first.GeneratedEnemy.Single().GetComponent<Enemy>().IsBoss);
+		Assert.Equal(first.GeneratedEnemy[0], EnemyController.I.BossObject);
+		Assert.False(first.IsBoss);
+		EnemyGenerator second;
+		do { EnemyController.I.ShuffleBoss(); second = EnemyController.I.EnemyGenerators.Single(g => g.IsBoss); } while (second == first);
+		second.OnTriggerEnter(PlayerTank.collider);
+		Assert.Empty(second.GeneratedEnemy);
+	}
+
+	[Fact]
+	public void EnemiesFreezeBeyondFortyAndGoUncountedBeyondAHundred()
+	{
+		StartRound();
+		EnemyGenerator generator = GeneratorAt(0, 35);
+		generator.OnTriggerEnter(PlayerTank.collider);
+		Run("frames 1");
+		Transform near = generator.GeneratedEnemy[0].transform, far = generator.GeneratedEnemy[1].transform;
+		near.position = new Vector3(0, 0, -60);
+		far.position = new Vector3(0, 0, -110);
+		Run("wait 0.3");
+		Assert.True(near.GetComponent<Rigidbody>().isKinematic);
+		Vector3 at = near.position;
+		Run("wait 1");
+		Assert.Equal(at, near.position);
+		Assert.Equal(2, generator.GeneratedEnemy.Count);
+		Assert.DoesNotContain(far.gameObject, generator.GeneratedEnemy);
+		Assert.Equal(0, PlayerController.I.BeatCount);
+		Assert.Equal(0, CustomSaveData.save_field.totalKill);
+	}
+
+	[Fact]
+	public void KillsWithinHalfASecondMakeACombo()
+	{
+		StartRound();
+		EnemyGenerator generator = GeneratorAt(0, 35);
+		generator.OnTriggerEnter(PlayerTank.collider);
+		Run("frames 1");
+		Enemy[] wave = generator.GeneratedEnemy.Select(e => e.GetComponent<Enemy>()).ToArray();
+		UILabel combo = Find("Game/GameUI/Combo").GetComponent<UILabel>();
+		wave[0].Damage(Vector3.zero);
+		Run("wait 0.4");
+		wave[1].Damage(Vector3.zero);
+		Assert.Equal(1, PlayerController.I.ComboCount);
+		Assert.Equal("2 COMBO", combo.text);
+		Run("wait 0.6");
+		Assert.False(combo.gameObject.activeSelf);
+		wave[2].Damage(Vector3.zero);
+		Assert.Equal(0, PlayerController.I.ComboCount);
+		Assert.Equal(3, PlayerController.I.BeatCount);
+		Assert.Equal(30, PlayerController.I.CurrentScore);
+	}
+
+	[Fact]
+	public void APickupHealsAFifthAfterATenthOfASecondAndIsNotItsOwnReplacement()
+	{
+		StartRound();
+		PlayerTank.Damage(5f);
+		List<Energy> energies = EnergyController.I.Energies;
+		for (int i = 0; i < 4 && energies.Any(e => e.gameObject.activeSelf); i++)
+		{
+			Energy taken = energies.First(e => e.gameObject.activeSelf);
+			float health = PlayerTank.CurrentHealth;
+			taken.ToGet();
+			Assert.False(taken.collider.enabled);
+			Run("frames 2");
+			Assert.Equal(health, PlayerTank.CurrentHealth);
+			Run("frames 2");
+			Assert.Equal(System.Math.Min(10f, health + 2f), PlayerTank.CurrentHealth, 3);
+			Assert.True(taken.collider.enabled);
+			Assert.False(taken.gameObject.activeSelf);
+			Assert.InRange(energies.Count(e => e.gameObject.activeSelf), 0, Mission.CurrentMission.Energy);
+		}
+	}
+
+	[Fact]
+	public void ADestroyedTankEndsTheRoundWithoutTheSurvivalBonus()
+	{
+		StartRound();
+		for (int i = 0; i < 3; i++) Mission.LevelUp();
+		PlayerController.I.RescueCount = 25;
+		PlayerTank.Damage(100f);
+		string output = Run("wait 5");
+		Assert.Equal(ApplicationManager.STATE.RESULT, App.State.CurrentStateNo);
+		Assert.Contains("[sound] play LOSE", output);
+		Assert.Equal("5300", Find(UI + "Result(Clone)/Panel Score/Label Bonus").GetComponent<UILabel>().text);
+		Assert.Equal("label_c", Find(UI + "Result(Clone)/Panel Score/Rank").GetComponent<UISprite>().spriteName);
+		Assert.Equal(5300, CustomSaveData.save_field.totalPoint);
+	}
+
+	[Fact]
+	public void TheClassIsTheHighestWhoseScoreIsReached()
+	{
+		Boot();
+		GameController game = GameController.I;
+		Assert.Null(game.GetClassList(-1));
+		Assert.Equal("Rookie", game.GetClassList(99));
+		Assert.Equal("Private", game.GetClassList(100));
+		Assert.Equal("Legend", game.GetClassList(1000000));
+	}
+
+	[Fact]
+	public void TheHeliClearsOnlyWhileWaitingAndComesBackAfterEscaping()
+	{
+		StartRound();
+		var heli = Mission.m_Helicopter.GetComponent<ResuceHeli>();
+		Assert.Equal(ResuceHeli.MODE.WAIT, heli.Mode);
+		Mission.CountUpRescue();
+		Mission.TouchRescueHeli();
+		Assert.Equal(ResuceHeli.MODE.ESCAPE, heli.Mode);
+		Mission.CountUpRescue();
+		Mission.TouchRescueHeli();
+		Assert.Equal(1, Mission.CurrentAmount);
+		var modes = new List<ResuceHeli.MODE>();
+		for (int i = 0; i < 30 * 20 && heli.Mode != ResuceHeli.MODE.WAIT; i++)
+		{
+			Run("frames 1");
+			if (modes.LastOrDefault() != heli.Mode) modes.Add(heli.Mode);
+		}
+		Assert.Equal(new[] { ResuceHeli.MODE.ESCAPE, ResuceHeli.MODE.RESCUE, ResuceHeli.MODE.WAIT }, modes);
+		Assert.True((heli.transform.position - Mission.Heliport.position).magnitude < 20);
+		Mission.TouchRescueHeli();
+		Assert.Equal(0, Mission.CurrentAmount);
+	}
+
+	[Fact]
+	public void PausingIsHeldBackInTheTutorialAndNotRepeated()
+	{
+		StartRound();
+		Run("pause");
+		Assert.Equal(GameController.STATE.GAME, GameController.I.GetCurrentStateNo());
+		Saved(0, 0, true);
+		StartRound();
+		Assert.Contains("[sound] play OK", Run("pause"));
+		Assert.Equal(GameController.STATE.PAUSE, GameController.I.GetCurrentStateNo());
+		Run("resume");
+		Assert.DoesNotContain("[sound] play OK", Run("pause"));
+		Assert.True(GameController.IsPause);
+	}
+}
