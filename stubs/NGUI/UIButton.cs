@@ -37,12 +37,12 @@ public class UIButtonMessage : MonoBehaviour
 
 	public GameObject target;
 	public string functionName;
-	public Trigger trigger = Trigger.OnClick;
+	public Trigger trigger;
 
 	// Sends functionName to target (this object when none), with this button's GameObject as the argument.
 	private void OnClick()
 	{
-		if (!enabled || trigger != Trigger.OnClick || string.IsNullOrEmpty(functionName)) return;
+		if (!enabled || string.IsNullOrEmpty(functionName)) return;
 		(target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -1,17 +1,13 @@
 // Stand-in for the NGUI UI library: widgets (labels, sprites, textures), panels and text input, kept as plain state (no drawing).
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
-	public int width = 100;
-	public int height = 100;
 
+	// The size only matters for drawing, and nothing is drawn.
 	public void SetDimensions(int w, int h)
 	{
-		width = w;
-		height = h;
 	}
 }
 
@@ -26,15 +22,12 @@ public class UISprite : UIWidget
 	public UIAtlas atlas = new UIAtlas();
 }
 
-// The atlas's art is blank placeholders: each sprite is 100x100 unless the host gives it a size.
+// The atlas's art is blank placeholders: each sprite is 100x100.
 public class UIAtlas
 {
-	public Dictionary<string, UISpriteData> sprites = new Dictionary<string, UISpriteData>();
-
 	public UISpriteData GetSprite(string name)
 	{
-		UISpriteData sprite;
-		return sprites.TryGetValue(name, out sprite) ? sprite : new UISpriteData();
+		return new UISpriteData();
 	}
 }
 

@@ -26,7 +26,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static int targetFrameRate = -1;
+		public static int targetFrameRate;
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 
@@ -38,8 +38,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; set; } = 480;
-		public static int height { get; set; } = 800;
+		public static int width { get; } = 480;
+		public static int height { get; } = 800;
 	}
 
 	public static class Debug

@@ -6,11 +6,11 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		const float Near = 0.3f, Far = 1000f;
+		const float Near = 0.3f, Far = 1000f, FieldOfView = 60f;
 		/// <summary>Viewport rect in 0..1 screen fractions.</summary>
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		public bool orthographic;
-		public float orthographicSize = 5f, fieldOfView = 60f;
+		public float orthographicSize = 5f;
 		/// <summary>Layers this camera sees (for OnBecameVisible).</summary>
 		public int cullingMask = -1;
 
@@ -23,7 +23,7 @@ namespace UnityEngine
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float halfHeight = orthographic ? orthographicSize : local.z * MathF.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float halfHeight = orthographic ? orthographicSize : local.z * MathF.Tan(FieldOfView * 0.5f * Mathf.Deg2Rad);
 			return new Vector3(0.5f + 0.5f * local.x / (halfHeight * aspect), 0.5f + 0.5f * local.y / halfHeight, local.z);
 		}
 
@@ -40,7 +40,7 @@ namespace UnityEngine
 			Quaternion q = transform.rotation;
 			if (orthographic)
 				return new Ray(transform.position + q * new Vector3(x * orthographicSize * aspect, y * orthographicSize, Near), q * Vector3.forward);
-			float tan = MathF.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float tan = MathF.Tan(FieldOfView * 0.5f * Mathf.Deg2Rad);
 			Vector3 direction = q * new Vector3(x * tan * aspect, y * tan, 1f);
 			return new Ray(transform.position + direction * Near, direction);
 		}

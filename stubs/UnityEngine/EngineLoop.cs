@@ -6,9 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Routine;
@@ -18,13 +16,13 @@ namespace UnityEngine
 		internal float m_ResumeTime;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
 	public static class EngineLoop
 	{

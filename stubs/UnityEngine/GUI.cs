@@ -35,7 +35,7 @@ namespace UnityEngine
 
 	public static class Gizmos
 	{
-		public static Color color { get; set; }
+		public static Color color;
 		public static void DrawSphere(Vector3 center, float radius) { }
 	}
 }

@@ -74,12 +74,11 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
-	/// <summary>Playing state only; Play and Stop act on this system alone (the project passes withChildren false).</summary>
+	/// <summary>No particles are drawn, so Play, Stop and Clear have nothing to do.</summary>
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; } = true;
-		public void Play(bool withChildren = true) => isPlaying = true;
-		public void Stop(bool withChildren = true) => isPlaying = false;
+		public void Play(bool withChildren) { }
+		public void Stop(bool withChildren) { }
 		public void Clear(bool withChildren = true) { }
 	}
 
@@ -90,10 +89,7 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name;
 		public float speed = 1f;
-		/// <summary>True while the state plays.</summary>
-		public bool enabled;
 	}
 
 	/// <summary>States are made on first use of this[name], so clips need no registering.</summary>
@@ -106,7 +102,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!m_States.TryGetValue(name, out AnimationState state)) m_States[name] = state = new AnimationState { name = name };
+				if (!m_States.TryGetValue(name, out AnimationState state)) m_States[name] = state = new AnimationState();
 				return state;
 			}
 		}
@@ -114,20 +110,10 @@ namespace UnityEngine
 		/// <summary>Plays the default clip.</summary>
 		public void Play() => isPlaying = true;
 
-		public void Stop()
-		{
-			isPlaying = false;
-			foreach (AnimationState state in m_States.Values) state.enabled = false;
-		}
+		public void Stop() => isPlaying = false;
 
-		/// <summary>The named state plays and the others stop.</summary>
-		public void CrossFade(string name)
-		{
-			foreach (AnimationState state in m_States.Values) state.enabled = false;
-			this[name].enabled = isPlaying = true;
-		}
-
-		/// <summary>The named state plays alongside the others.</summary>
-		public void Blend(string name) => this[name].enabled = isPlaying = true;
+		/// <summary>Only whether a clip plays is kept, not which one.</summary>
+		public void CrossFade(string name) => isPlaying = true;
+		public void Blend(string name) => isPlaying = true;
 	}
 }

@@ -7,15 +7,13 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		internal static float FixedDelta = 0.02f;
 		static Dictionary<(Collider, Collider), bool> s_Touching = new Dictionary<(Collider, Collider), bool>();
 		static HashSet<(int, int)> s_IgnoredLayers = new HashSet<(int, int)>();
 
 		/// <summary>The project's layer collision matrix: colliders on these two layers never touch.</summary>
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		public static void IgnoreLayerCollision(int layer1, int layer2)
 		{
-			var key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-			if (ignore) s_IgnoredLayers.Add(key); else s_IgnoredLayers.Remove(key);
+			s_IgnoredLayers.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
 		}
 
 		/// <summary>Nearest enabled collider on an active object in layerMask whose world box the ray enters within distance.</summary>
@@ -28,7 +26,7 @@ namespace UnityEngine
 				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0 || !c.bounds.IntersectRay(ray, out float d) || d > distance) continue;
 				if (found && d >= hitInfo.distance) continue;
 				found = true;
-				hitInfo = new RaycastHit { collider = c, distance = d, point = ray.origin + ray.direction * d };
+				hitInfo = new RaycastHit { collider = c, distance = d };
 			}
 			return found;
 		}
@@ -45,7 +43,6 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Step(float fixedDelta)
 		{
-			FixedDelta = fixedDelta;
 			List<Rigidbody> bodies = EngineLoop.AllComponents<Rigidbody>().ToList();
 			foreach (Rigidbody body in bodies) body.Advance(fixedDelta);
 
@@ -82,8 +79,8 @@ namespace UnityEngine
 					Vector3 high = new Vector3(Math.Min(boxes[i].max.x, boxes[j].max.x), Math.Min(boxes[i].max.y, boxes[j].max.y), Math.Min(boxes[i].max.z, boxes[j].max.z));
 					var contacts = new[] { new ContactPoint { point = (low + high) * 0.5f } };
 					string method = stay ? "OnCollisionStay" : "OnCollisionEnter";
-					messages.Add((a, ra, method, new Collision { collider = b, contacts = contacts, relativeVelocity = Velocity(ra) - Velocity(rb) }));
-					messages.Add((b, rb, method, new Collision { collider = a, contacts = contacts, relativeVelocity = Velocity(rb) - Velocity(ra) }));
+					messages.Add((a, ra, method, new Collision { gameObject = b.gameObject, contacts = contacts, relativeVelocity = Velocity(ra) - Velocity(rb) }));
+					messages.Add((b, rb, method, new Collision { gameObject = a.gameObject, contacts = contacts, relativeVelocity = Velocity(rb) - Velocity(ra) }));
 				}
 			}
 			var present = new HashSet<Collider>(colliders);

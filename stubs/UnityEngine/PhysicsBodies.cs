@@ -3,13 +3,11 @@ using System;
 
 namespace UnityEngine
 {
-	[Flags]
-	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+	public enum RigidbodyConstraints { None, FreezeRotation }
 
 	public class Rigidbody : Component
 	{
 		Vector3 m_Velocity;
-		public float mass = 1f, drag = 0f;
 		public bool useGravity = true, isKinematic;
 		public RigidbodyConstraints constraints;
 		/// <summary>Set by Physics.Step: resting on a collider below, so gravity does not pull it further.</summary>
@@ -18,10 +16,10 @@ namespace UnityEngine
 		/// <summary>Non-finite values are refused, as the physics engine refuses them.</summary>
 		public Vector3 velocity { get => m_Velocity; set { if (Finite(value)) m_Velocity = value; } }
 
-		/// <summary>A force over one fixed step: the velocity changes by force / mass * step.</summary>
+		/// <summary>A force over one fixed step (mass 1): the velocity changes by force * step.</summary>
 		public void AddForce(Vector3 force)
 		{
-			if (!isKinematic && Finite(force)) m_Velocity += force * (Physics.FixedDelta / mass);
+			if (!isKinematic && Finite(force)) m_Velocity += force * Time.c_FixedDeltaTime;
 		}
 
 		public void MoveRotation(Quaternion rotation)
@@ -36,10 +34,6 @@ namespace UnityEngine
 			if (isKinematic) return;
 			if (useGravity && !m_Supported) m_Velocity.y -= 9.81f * step;
 			if (m_Supported && m_Velocity.y < 0f) m_Velocity.y = 0f;
-			m_Velocity *= Math.Max(0f, 1f - drag * step);
-			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) m_Velocity.x = 0f;
-			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) m_Velocity.y = 0f;
-			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) m_Velocity.z = 0f;
 			if (m_Velocity != Vector3.zero) transform.position += m_Velocity * step;
 		}
 	}
@@ -88,13 +82,12 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
 		internal override Bounds WorldBounds()
 		{
 			Vector3 scale = LossyScale();
 			float r = radius * Math.Max(MathF.Abs(scale.x), Math.Max(MathF.Abs(scale.y), MathF.Abs(scale.z)));
-			return new Bounds(transform.position + transform.rotation * Vector3.Scale(center, scale), new Vector3(r, r, r) * 2f);
+			return new Bounds(transform.position, new Vector3(r, r, r) * 2f);
 		}
 	}
 }

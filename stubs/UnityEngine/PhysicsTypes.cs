@@ -12,7 +12,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 	}
 
@@ -51,8 +50,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collider collider { get; internal set; }
-		public GameObject gameObject => collider.gameObject;
+		public GameObject gameObject { get; internal set; }
 		public Vector3 relativeVelocity { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
 	}

@@ -22,12 +22,12 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return m_Parent == null ? m_LocalRotation : Multiply(m_Parent.rotation, m_LocalRotation); }
-			set { m_LocalRotation = Normalize(m_Parent == null ? value : Multiply(Inverse(m_Parent.rotation), value)); }
+			set { m_LocalRotation = Normalize(m_Parent == null ? value : Multiply(Quaternion.Inverse(m_Parent.rotation), value)); }
 		}
 
-		public Vector3 forward { get { return Rotate(rotation, new Vector3(0, 0, 1)); } }
+		public Vector3 forward { get { return Rotate(rotation, Vector3.forward); } }
 
-		Vector3 lossyScale { get { return m_Parent == null ? m_LocalScale : Scale(m_Parent.lossyScale, m_LocalScale); } }
+		Vector3 lossyScale { get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
 
 		// Keeps the world pose, as the engine does when the parent changes.
 		public Transform parent
@@ -70,8 +70,7 @@ namespace UnityEngine
 
 		public void Translate(Vector3 translation)
 		{
-			Vector3 p = position, d = Rotate(rotation, translation);
-			position = new Vector3(p.x + d.x, p.y + d.y, p.z + d.z);
+			position += Rotate(rotation, translation);
 		}
 
 		public void Rotate(Vector3 axis, float angle)
@@ -84,19 +83,16 @@ namespace UnityEngine
 
 		Vector3 PointToWorld(Vector3 local)
 		{
-			Vector3 p = position, d = Rotate(rotation, Scale(lossyScale, local));
-			return new Vector3(p.x + d.x, p.y + d.y, p.z + d.z);
+			return position + Rotate(rotation, Vector3.Scale(lossyScale, local));
 		}
 
 		Vector3 PointToLocal(Vector3 world)
 		{
-			Vector3 p = position, s = lossyScale;
-			Vector3 d = Rotate(Inverse(rotation), new Vector3(world.x - p.x, world.y - p.y, world.z - p.z));
+			Vector3 s = lossyScale, d = Rotate(Quaternion.Inverse(rotation), world - position);
 			return new Vector3(Divide(d.x, s.x), Divide(d.y, s.y), Divide(d.z, s.z));
 		}
 
 		static float Divide(float a, float b) { return b == 0 ? 0 : a / b; }
-		static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
 		static Quaternion Multiply(Quaternion a, Quaternion b)
 		{
@@ -106,8 +102,6 @@ namespace UnityEngine
 				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
 				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 		}
-
-		static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
 		static Quaternion Normalize(Quaternion q)
 		{

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: WWW, an HTTP GET on a background task (loopback addresses only; others fail without contact).
 using System;
-using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -31,7 +30,6 @@ namespace UnityEngine
 			});
 		}
 
-		public bool isDone => m_Done;
 		/// <summary>Null when the request succeeded (or is not done).</summary>
 		public string error => m_Done ? m_Error : null;
 		public string text => m_Done ? Encoding.UTF8.GetString(m_Bytes) : "";
@@ -48,9 +46,6 @@ namespace UnityEngine
 		}
 
 		static int BigEndian(byte[] b, int at) => b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3];
-
-		/// <summary>Form encoding: spaces as '+', other reserved characters as %XX of their UTF-8 bytes.</summary>
-		public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
 
 		public void Dispose() { }
 	}
