@@ -10,35 +10,25 @@ using UnityEngine;
 
 public static class Commands
 {
-	const string UIRootName = "UI Root (2D) Portrait";
 	static readonly List<string> s_Events = new List<string>();
 	static Dictionary<string, string> s_Last = new Dictionary<string, string>();
-	static bool s_Hooked;
-	static Vector3 s_Pointer;
 	static bool s_MouseHeld, s_TouchHeld;
 
 	public const string Help = "frames N | wait S | click PATH | stick I X Y | release I | touch down|move|up X Y | mouse down|move|up X Y | " +
 		"key NAME | pause | resume | type PATH TEXT | webview MESSAGE | gui CAPTION | state | quit";
 
+	static Commands() { EngineLoop.Report += line => s_Events.Add(line); }
+
 	// Forgets what was reported; the next command reports everything it sees.
 	public static void Reset()
 	{
-		Hook();
 		s_Events.Clear();
 		s_Last = new Dictionary<string, string>();
 		s_MouseHeld = s_TouchHeld = false;
 	}
 
-	static void Hook()
-	{
-		if (s_Hooked) return;
-		s_Hooked = true;
-		EngineLoop.Report += line => s_Events.Add(line);
-	}
-
 	public static string Execute(string line)
 	{
-		Hook();
 		line = line.Trim();
 		int space = line.IndexOf(' ');
 		string verb = space < 0 ? line : line.Substring(0, space), rest = space < 0 ? "" : line.Substring(space + 1).Trim();
@@ -82,11 +72,11 @@ public static class Commands
 				Input.HostKey(key, true); EngineLoop.Frame();
 				Input.HostKey(key, false); break;
 			case "mouse": case "touch":
-				s_Pointer = new Vector3(F(a[1]), F(a[2]), 0);
+				var point = new Vector3(F(a[1]), F(a[2]), 0);
 				bool down = a[0] == "down" || (a[0] == "move" && (verb == "mouse" ? s_MouseHeld : s_TouchHeld));
 				if (a[0] != "down" && a[0] != "up" && a[0] != "move") return "mouse/touch take down, move or up";
-				if (verb == "mouse") { s_MouseHeld = down; Input.HostMouse(s_Pointer, down); }
-				else { s_TouchHeld = down; Input.HostTouch(new Vector2(s_Pointer.x, s_Pointer.y), down); }
+				if (verb == "mouse") { s_MouseHeld = down; Input.HostMouse(point, down); }
+				else { s_TouchHeld = down; Input.HostTouch(new Vector2(point.x, point.y), down); }
 				break;
 			case "stick": case "release":
 				if (PlayerController.I == null || PlayerController.I.ctrl == null) return "no touch sticks here";
@@ -111,7 +101,7 @@ public static class Commands
 					if (!go.activeInHierarchy) return "the input is not shown";
 					input.label.text = string.Join(" ", a.Skip(n));
 					EngineLoop.Frame();
-				return null;
+					return null;
 				}
 				return "no input at " + rest;
 			case "webview":
@@ -146,7 +136,7 @@ public static class Commands
 	{
 		string path = t.name;
 		for (t = t.parent; t != null; t = t.parent) path = t.name + "/" + path;
-		return path.StartsWith(UIRootName + "/") ? path.Substring(UIRootName.Length + 1) : path.Replace("Game/GameUI/", "HUD/");
+		return path.StartsWith(Scenes.UIRootName + "/") ? path.Substring(Scenes.UIRootName.Length + 1) : path.Replace("Game/GameUI/", "HUD/");
 	}
 
 	static string Show(string key, string before, string after)
@@ -171,7 +161,7 @@ public static class Commands
 		UIMenu menu = All<UIMenu>().FirstOrDefault();
 		if (menu != null)
 		{
-			var group = (GameObject)typeof(UIMenu).GetField("m_PanelGroup", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(menu);
+			var group = Scenes.Get<GameObject>(menu, "m_PanelGroup");
 			s["menu page"] = ((Mathf.RoundToInt(-group.transform.localPosition.x / 1280f) % 4 + 4) % 4).ToString();
 		}
 		foreach (UITankSelectButton card in All<UITankSelectButton>())
@@ -182,12 +172,12 @@ public static class Commands
 			s["lobby " + card.name] = text("Name") + (card.transform.Find("Lock").GetComponent<UISprite>().enabled ? " LOCKED" : "") + " | armor " + text("Armor") +
 				" | " + text("Speed") + " | cost " + text("Cost") + " | " + string.Join(", ", buttons);
 		}
-		foreach (UILabel label in All<UILabel>())
-			if (!string.IsNullOrEmpty(label.text) && label.GetComponentInParentOf<UITankSelectButton>() == null)
+		foreach (UILabel label in All<UILabel>())	// the tank cards' labels are in their lobby lines
+			if (!string.IsNullOrEmpty(label.text) && !PathOf(label.transform).StartsWith("Robby/Grid/"))
 				s["label " + PathOf(label.transform)] = label.text.Replace("\n", " / ");
 		foreach (TextMesh mesh in All<TextMesh>()) if (!string.IsNullOrEmpty(mesh.text)) s["label " + PathOf(mesh.transform)] = mesh.text;
 		foreach (UITexture texture in All<UITexture>()) if (texture.mainTexture != null || texture.material != null) s["image " + PathOf(texture.transform)] = "shown";
-		float fade = App.UI == null ? 0 : ((UISprite)typeof(UIManager).GetField("m_FadeSprite", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(App.UI)).color.a;
+		float fade = App.UI == null ? 0 : Scenes.Get<UISprite>(App.UI, "m_FadeSprite").color.a;
 		if (fade > 0) s["screen"] = fade >= 1 ? "black" : "fading (" + Mathf.RoundToInt(fade * 100) + "%)";
 		GameUI hud = All<GameUI>().FirstOrDefault();
 		if (hud != null)
@@ -228,11 +218,5 @@ public static class Commands
 		string prefs = Path.Combine(PlayerPrefs.Folder, "prefs.json");
 		if (GameController.I != null && File.Exists(prefs)) s["prefs"] = File.GetLastWriteTimeUtc(prefs).Ticks.ToString();
 		return s;
-	}
-
-	static T GetComponentInParentOf<T>(this Component c) where T : Component
-	{
-		for (Transform t = c.transform; t != null; t = t.parent) { T found = t.GetComponent<T>(); if (found != null) return found; }
-		return null;
 	}
 }

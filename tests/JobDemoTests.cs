@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobDemoTests : JobTestBase
+public class JobDemoTests : TestBase
 {
 	[Fact]
 	public void Job21_DemoMenuButtonLoadsItsScene()

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobMenuTests : JobTestBase
+public class JobMenuTests : TestBase
 {
 	static WebViewObject[] WebViews { get { return EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<WebViewObject>()).ToArray(); } }
 

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobRoundTests : JobTestBase
+public class JobRoundTests : TestBase
 {
 	static int TimerShown { get { return int.Parse(Hud("Timer")); } }
 	static Enemy[] Enemies { get { return EnemyController.I.gameObject.GetComponentsInChildren<Enemy>(); } }

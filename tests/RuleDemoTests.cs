@@ -5,14 +5,14 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class RuleDemoTests : RuleBase
+public class RuleDemoTests : TestBase
 {
 	[Fact]
 	public void TheDemoTanksReverseAtTwelveAndMinusThree()
 	{
 		Boot("demo");
 		Run("gui Animations Demo Scene");
-		Transform[] tanks = new[] { 1, 2, 3 }.Select(i => Find("Tank " + i).transform).ToArray();
+		Transform[] tanks = new[] { 1, 2, 3 }.Select(i => Commands.Find("Tank " + i).transform).ToArray();
 		Animation[] wheels = GameObject.FindGameObjectsWithTag("wheel").Select(w => w.GetComponent<Animation>()).ToArray();
 		Assert.Equal(6, wheels.Length);
 		var z = new List<float>();

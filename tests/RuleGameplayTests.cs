@@ -6,10 +6,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class RuleGameplayTests : RuleBase
+public class RuleGameplayTests : TestBase
 {
 	static MissionController Mission { get { return MissionController.I; } }
-	static Tank PlayerTank { get { return PlayerController.I.CurrentTank; } }
 
 	[Fact]
 	public void TheEnemyLotteryFollowsTheMissionWeights()
@@ -44,14 +43,13 @@ public class RuleGameplayTests : RuleBase
 		Mission.TouchRescueHeli();
 		Assert.Equal(time + 15, PlayerController.I.CurrentTime, 3);
 		Assert.Equal(0, Mission.CurrentAmount);
-		Assert.Contains("2 Rescued!!\nTIME +15sec", Find("Game/GameUI/MissionComplete").GetComponent<UILabel>().text);
+		Assert.Contains("2 Rescued!!\nTIME +15sec", Hud("MissionComplete"));
 	}
 
 	[Fact]
 	public void EachMissionCountsOnlyItsOwnKindOfProgress()
 	{
 		StartRound();
-		UILabel status = Find("Game/GameUI/MissionStatus").GetComponent<UILabel>();
 		Mission.CountUpZombie();
 		Mission.CountUpBoss();
 		Assert.Equal(0, Mission.CurrentAmount);
@@ -59,13 +57,13 @@ public class RuleGameplayTests : RuleBase
 		Mission.CountUpBoss();
 		Assert.Equal(0, Mission.CurrentAmount);
 		Mission.CountUpZombie();
-		Assert.Equal("1 done so far", status.text);
+		Assert.Equal("1 done so far", Hud("MissionStatus"));
 		PlayerController.I.AddTimer(30 - PlayerController.I.CurrentTime - 0.1f);
 		Mission.CountUpZombie();
-		Assert.Equal("Hurry up!", status.text);
+		Assert.Equal("Hurry up!", Hud("MissionStatus"));
 		for (int i = 0; i < 3; i++) Mission.CountUpZombie();
 		Assert.Equal(0, Mission.CurrentAmount);
-		Assert.Contains("TIME +45sec", Find("Game/GameUI/MissionComplete").GetComponent<UILabel>().text);
+		Assert.Contains("TIME +45sec", Hud("MissionComplete"));
 		Mission.LevelUp();	// boss: 1 boss
 		Mission.CountUpZombie();
 		Assert.Equal(0, Mission.CurrentAmount);
@@ -78,7 +76,7 @@ public class RuleGameplayTests : RuleBase
 	public void WallSparksScratchTheTankAtMostOnceATenthOfASecond()
 	{
 		StartRound();
-		Tank tank = PlayerTank;
+		Tank tank = Tank;
 		for (int i = 0; i < 5; i++) tank.EmitSparcle(Vector3.zero);
 		Assert.Equal(10f - 0.099999994f, tank.CurrentHealth, 5);
 		Run("frames 2");
@@ -98,13 +96,13 @@ public class RuleGameplayTests : RuleBase
 		Assert.Equal(50, Mission.CurrentMission.Level);
 	}
 
-	static string[] Smoke() { return PlayerTank.gameObject.GetComponentsInChildren<Transform>().Select(t => t.name).Where(n => n.StartsWith("DamageSmoke")).ToArray(); }
+	static string[] Smoke() { return Tank.gameObject.GetComponentsInChildren<Transform>().Select(t => t.name).Where(n => n.StartsWith("DamageSmoke")).ToArray(); }
 
 	[Fact]
 	public void TankSmokeWorsensUnderHalfAndATenthAndHealClearsIt()
 	{
 		StartRound();
-		Tank tank = PlayerTank;
+		Tank tank = Tank;
 		Assert.Equal(10f, tank.CurrentHealth);
 		tank.Damage(4.9f);
 		Run("frames 1");
@@ -130,7 +128,7 @@ public class RuleGameplayTests : RuleBase
 	public void ATankDiesOnceAtZeroHealth()
 	{
 		StartRound();
-		Tank tank = PlayerTank;
+		Tank tank = Tank;
 		tank.Damage(100f);
 		Assert.Equal(0f, tank.CurrentHealth);
 		Assert.True(tank.IsDead);
@@ -144,9 +142,9 @@ public class RuleGameplayTests : RuleBase
 	public void OnlyHitsHarderThanAScratchFlashTheTank()
 	{
 		StartRound();
-		Tank tank = PlayerTank;
-		var renderers = Field<Renderer[]>(tank, "m_TankRenderers");
-		Shader normal = renderers[0].material.shader, damage = Field<Shader>(tank, "m_DamageShader");
+		Tank tank = Tank;
+		var renderers = Scenes.Get<Renderer[]>(tank, "m_TankRenderers");
+		Shader normal = renderers[0].material.shader, damage = Scenes.Get<Shader>(tank, "m_DamageShader");
 		tank.Damage(0.099999994f);
 		Assert.Equal(normal, renderers[0].material.shader);
 		tank.Damage(0.1f);
@@ -165,7 +163,7 @@ public class RuleGameplayTests : RuleBase
 	{
 		StartRound();
 		EnemyGenerator generator = GeneratorAt(0, 35);
-		Collider tank = PlayerTank.collider;
+		Collider tank = Tank.collider;
 		generator.OnTriggerEnter(tank);
 		Run("frames 1");
 		List<GameObject> wave = generator.GeneratedEnemy.ToList();
@@ -189,7 +187,7 @@ public class RuleGameplayTests : RuleBase
 	public void TheBossGoesToAGeneratorWithinEightyOfTheTank()
 	{
 		StartRound();
-		PlayerTank.transform.position = new Vector3(0, 0, -70);
+		Tank.transform.position = new Vector3(0, 0, -70);
 		Mission.LevelUp();
 		Mission.LevelUp();
 		var chosen = new HashSet<EnemyGenerator>();
@@ -197,16 +195,16 @@ public class RuleGameplayTests : RuleBase
 		{
 			EnemyController.I.ShuffleBoss();
 			EnemyGenerator boss = EnemyController.I.EnemyGenerators.Single(g => g.IsBoss);
-			Assert.True((boss.transform.position - PlayerTank.transform.position).magnitude < 80);
+			Assert.True((boss.transform.position - Tank.transform.position).magnitude < 80);
 			Assert.Equal(0, boss.BossIndex);
 			chosen.Add(boss);
 		}
 		Assert.Equal(new[] { GeneratorAt(0, -70), GeneratorAt(35, 0), GeneratorAt(-35, 0) }.OrderBy(g => g.GetInstanceID()), chosen.OrderBy(g => g.GetInstanceID()));
-		PlayerTank.transform.position = new Vector3(90, 0, -90);
+		Tank.transform.position = new Vector3(90, 0, -90);
 		EnemyController.I.ShuffleBoss();
 		Assert.DoesNotContain(EnemyController.I.EnemyGenerators, g => g.IsBoss);
 		// a mission without a boss clears the flag too
-		PlayerTank.transform.position = Vector3.zero;
+		Tank.transform.position = Vector3.zero;
 		EnemyController.I.ShuffleBoss();
 		Mission.StartMission();
 		Assert.DoesNotContain(EnemyController.I.EnemyGenerators, g => g.IsBoss);
@@ -219,13 +217,13 @@ public class RuleGameplayTests : RuleBase
 		Mission.LevelUp();
 		Mission.LevelUp();
 		EnemyGenerator first = EnemyController.I.EnemyGenerators.Single(g => g.IsBoss);
-		first.OnTriggerEnter(PlayerTank.collider);
+		first.OnTriggerEnter(Tank.collider);
 		Assert.True(first.GeneratedEnemy.Single().GetComponent<Enemy>().IsBoss);
 		Assert.Equal(first.GeneratedEnemy[0], EnemyController.I.BossObject);
 		Assert.False(first.IsBoss);
 		EnemyGenerator second;
 		do { EnemyController.I.ShuffleBoss(); second = EnemyController.I.EnemyGenerators.Single(g => g.IsBoss); } while (second == first);
-		second.OnTriggerEnter(PlayerTank.collider);
+		second.OnTriggerEnter(Tank.collider);
 		Assert.Empty(second.GeneratedEnemy);
 	}
 
@@ -234,7 +232,7 @@ public class RuleGameplayTests : RuleBase
 	{
 		StartRound();
 		EnemyGenerator generator = GeneratorAt(0, 35);
-		generator.OnTriggerEnter(PlayerTank.collider);
+		generator.OnTriggerEnter(Tank.collider);
 		Run("frames 1");
 		Transform near = generator.GeneratedEnemy[0].transform, far = generator.GeneratedEnemy[1].transform;
 		near.position = new Vector3(0, 0, -60);
@@ -255,10 +253,10 @@ public class RuleGameplayTests : RuleBase
 	{
 		StartRound();
 		EnemyGenerator generator = GeneratorAt(0, 35);
-		generator.OnTriggerEnter(PlayerTank.collider);
+		generator.OnTriggerEnter(Tank.collider);
 		Run("frames 1");
 		Enemy[] wave = generator.GeneratedEnemy.Select(e => e.GetComponent<Enemy>()).ToArray();
-		UILabel combo = Find("Game/GameUI/Combo").GetComponent<UILabel>();
+		UILabel combo = Commands.Find("Game/GameUI/Combo").GetComponent<UILabel>();
 		wave[0].Damage(Vector3.zero);
 		Run("wait 0.4");
 		wave[1].Damage(Vector3.zero);
@@ -276,18 +274,18 @@ public class RuleGameplayTests : RuleBase
 	public void APickupHealsAFifthAfterATenthOfASecondAndIsNotItsOwnReplacement()
 	{
 		StartRound();
-		PlayerTank.Damage(5f);
+		Tank.Damage(5f);
 		List<Energy> energies = EnergyController.I.Energies;
 		for (int i = 0; i < 4 && energies.Any(e => e.gameObject.activeSelf); i++)
 		{
 			Energy taken = energies.First(e => e.gameObject.activeSelf);
-			float health = PlayerTank.CurrentHealth;
+			float health = Tank.CurrentHealth;
 			taken.ToGet();
 			Assert.False(taken.collider.enabled);
 			Run("frames 2");
-			Assert.Equal(health, PlayerTank.CurrentHealth);
+			Assert.Equal(health, Tank.CurrentHealth);
 			Run("frames 2");
-			Assert.Equal(System.Math.Min(10f, health + 2f), PlayerTank.CurrentHealth, 3);
+			Assert.Equal(System.Math.Min(10f, health + 2f), Tank.CurrentHealth, 3);
 			Assert.True(taken.collider.enabled);
 			Assert.False(taken.gameObject.activeSelf);
 			Assert.InRange(energies.Count(e => e.gameObject.activeSelf), 0, Mission.CurrentMission.Energy);
@@ -300,12 +298,12 @@ public class RuleGameplayTests : RuleBase
 		StartRound();
 		for (int i = 0; i < 3; i++) Mission.LevelUp();
 		PlayerController.I.RescueCount = 25;
-		PlayerTank.Damage(100f);
+		Tank.Damage(100f);
 		string output = Run("wait 5");
-		Assert.Equal(ApplicationManager.STATE.RESULT, App.State.CurrentStateNo);
+		Assert.Equal(ApplicationManager.STATE.RESULT, AppState);
 		Assert.Contains("[sound] play LOSE", output);
-		Assert.Equal("5300", Find(UI + "Result(Clone)/Panel Score/Label Bonus").GetComponent<UILabel>().text);
-		Assert.Equal("label_c", Find(UI + "Result(Clone)/Panel Score/Rank").GetComponent<UISprite>().spriteName);
+		Assert.Equal("5300", Text("Result(Clone)/Panel Score/Label Bonus"));
+		Assert.Equal("label_c", Find("Result(Clone)/Panel Score/Rank").GetComponent<UISprite>().spriteName);
 		Assert.Equal(5300, CustomSaveData.save_field.totalPoint);
 	}
 
@@ -349,11 +347,11 @@ public class RuleGameplayTests : RuleBase
 	{
 		StartRound();
 		Run("pause");
-		Assert.Equal(GameController.STATE.GAME, GameController.I.GetCurrentStateNo());
-		Saved(0, 0, true);
+		Assert.Equal(GameController.STATE.GAME, GameState);
+		Saved();
 		StartRound();
 		Assert.Contains("[sound] play OK", Run("pause"));
-		Assert.Equal(GameController.STATE.PAUSE, GameController.I.GetCurrentStateNo());
+		Assert.Equal(GameController.STATE.PAUSE, GameState);
 		Run("resume");
 		Assert.DoesNotContain("[sound] play OK", Run("pause"));
 		Assert.True(GameController.IsPause);

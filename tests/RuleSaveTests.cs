@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 using UnityEngine;
 using Xunit;
 
-public class RuleSaveTests : RuleBase
+public class RuleSaveTests : TestBase
 {
 	const string Key = "RuleTest";
 

@@ -5,10 +5,11 @@ using UnityEngine;
 using Xunit;
 using Kind = SoundManager.SOUND_KIND;
 
-public class RuleSoundTests : RuleBase
+public class RuleSoundTests : TestBase
 {
 	SoundManager Sound { get { return SoundManager.I; } }
 	int Busy { get { return Sound.m_Object.Count(o => !o.IsReady()); } }
+	static GameObject ById(int id) { return EngineLoop.Roots.FirstOrDefault(r => r.GetInstanceID() == id); }
 
 	[Fact]
 	public void AKeyPlaysOnceAcrossAllChannels()
@@ -134,8 +135,8 @@ public class RuleSoundTests : RuleBase
 	public void SwitchedOffSoundsAreNotStarted()
 	{
 		ToTitle();
-		Run("click " + UI + "Sound/BGM/Switch");
-		Run("click " + UI + "Sound/SE/Switch");
+		Click("Sound/BGM/Switch");
+		Click("Sound/SE/Switch");
 		Assert.False(Sound.CheckPlay("TITLE"));
 		Assert.Equal(SoundManager.ERROR_HANDLE, Sound.PlayBGM("GAME"));
 		Assert.False(Sound.FadeBGM("GAME"));

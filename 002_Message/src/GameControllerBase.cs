@@ -111,7 +111,7 @@ public class GameControllerBase : MonoBehaviour
 
 	protected virtual void OnRequestCreateRankingData()
 	{
-		SaveData.SystemSaveData.CurrentRankingPoint = OnRequestEncordRankingSendData();
+		OnRequestCreateRankingSendData();
 	}
 	#endregion
 

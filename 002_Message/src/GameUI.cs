@@ -134,16 +134,12 @@ public class GameUI : Singleton<GameUI>
 		}));
 	}
 
-	// チュートリアル中だけメッセージを出し、消えたらcallback
+	// チュートリアル中だけメッセージを出し、消えたらcallback(anchorは呼び出し元がいつもnull)
 	public void ShowTutorialMessage(string key, Transform anchor, Action callback)
 	{
 		if(!IsTutorial())
 		{
 			return;
-		}
-		if(anchor != null)
-		{
-			m_TutorialText.transform.position = anchor.position;
 		}
 		m_TutorialText.text = App.UI.GetGameMessage(key);
 		StartCoroutine(_ShowTutorial(++m_TutorialCount, callback));

@@ -44,7 +44,6 @@ public class Game_State_Game : State<GameController>
 
             PlayerController.I.Reset();
             GameUI.I.gameObject.SetActive(true);
-            EnemyController.I.gameObject.SetActive(true);
             GameUI.I.Reset ();
             // Player control and the mission start once the start display finishes, while the
             // first tutorial is still showing.

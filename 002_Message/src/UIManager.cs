@@ -74,7 +74,9 @@ public class UIManager : MonoBehaviour
 	// フェードの濃さをすぐに変える
 	public void DispFade(float alpha)
 	{
-		SetFadeAlpha(alpha);
+		Color color = m_FadeSprite.color;
+		color.a = alpha;
+		m_FadeSprite.color = color;
 	}
 
 	// 今の濃さからtoまでtime秒かけて変え、終わったらcallback. 重なったフェードもそれぞれ最後まで進む
@@ -83,22 +85,15 @@ public class UIManager : MonoBehaviour
 		float from = m_FadeSprite.color.a;
 		for(float t = 0f; t < time; t += Time.deltaTime)
 		{
-			SetFadeAlpha(from + (to - from) * t / time);
+			DispFade(from + (to - from) * t / time);
 			yield return null;
 		}
-		SetFadeAlpha(to);
+		DispFade(to);
 
 		if(callback != null)
 		{
 			callback();
 		}
-	}
-
-	private void SetFadeAlpha(float alpha)
-	{
-		Color color = m_FadeSprite.color;
-		color.a = alpha;
-		m_FadeSprite.color = color;
 	}
 	#endregion
 

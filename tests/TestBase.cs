@@ -1,4 +1,4 @@
-// Shared set-up for the job tests: the host boots the scene with its saves in a fresh temp folder, input goes in as the
+// Shared set-up for the tests: the host boots the scene with its saves in a fresh temp folder, input goes in as the
 // host's typed commands, and every line the host would print (sounds, URLs, native calls) is collected.
 using System;
 using System.Collections.Generic;
@@ -7,13 +7,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public abstract class JobTestBase : IDisposable
+public abstract class TestBase : IDisposable
 {
-	protected const string UI = "UI Root (2D) Portrait/";
+	protected const string UI = Scenes.UIRootName + "/";
 	protected readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "job-tests-" + Guid.NewGuid().ToString("N"));
 	protected readonly List<string> Lines = new List<string>();
 
-	protected JobTestBase()
+	protected TestBase()
 	{
 		EngineLoop.Report += Lines.Add;
 		GooglePlayGameService.Unlocked.Clear();	// a new player
@@ -47,10 +47,11 @@ public abstract class JobTestBase : IDisposable
 	protected static void Wait(float seconds) { Run(FormattableString.Invariant($"wait {seconds}")); }
 
 	// Clicks a button under the UI root, as the host does; fails when the player could not have clicked it.
-	protected static void Click(string path)
+	protected static string Click(string path)
 	{
 		string output = Run("click " + UI + path);
 		Assert.False(output.StartsWith("no object ") || output.StartsWith(UI + path + " is "), output);
+		return output;
 	}
 
 	protected static GameObject Find(string path) { return Commands.Find(UI + path); }
