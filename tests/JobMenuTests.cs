@@ -59,8 +59,10 @@ public class JobMenuTests : TestBase
 		Assert.Equal(1, saved.unlockStatus[0]);
 
 		Click("Robby/Button Back");
-		Wait(1);
+		Wait(2.1f);	// a second's fade out, a second's fade in
 		Assert.Equal(ApplicationManager.STATE.MENU, AppState);
+		Assert.True(Shown("HowTo"));	// the how-to stops the time scale; the fade-in still ends
+		Assert.Equal(0f, Find("Fade").GetComponent<UISprite>().color.a);
 	}
 
 	[Fact]

@@ -164,6 +164,9 @@ public class JobRoundTests : TestBase
 		Assert.Equal(1200, Reloaded().totalPoint);
 		Assert.Equal(1, SaveData.SystemSaveData.PlayCount);
 		Assert.Contains("[achievement] ACHIEVEMENT_ID_01", Lines);
+		Assert.Equal("Stage Clear", Text("Result(Clone)/Panel Middle/Label StageClear"));
+		Assert.Equal(new[] { "22:30", "1" }, new[] { Text("Result(Clone)/Panel Middle/Label Score"), Text("Result(Clone)/Panel Rank/Label Rank") });
+		Assert.False(Find("Result(Clone)/Sprite HighScore").activeSelf);
 
 		Click("Result(Clone)/Panel Rank/Button Title");
 		Wait(1);

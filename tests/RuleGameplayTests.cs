@@ -64,12 +64,13 @@ public class RuleGameplayTests : TestBase
 		for (int i = 0; i < 3; i++) Mission.CountUpZombie();
 		Assert.Equal(0, Mission.CurrentAmount);
 		Assert.Contains("TIME +45sec", Hud("MissionComplete"));
-		Mission.LevelUp();	// boss: 1 boss
+		Assert.Equal(2, Mission.CurrentLevel);	// the clear leads on to the boss mission
 		Mission.CountUpZombie();
 		Assert.Equal(0, Mission.CurrentAmount);
 		float time = PlayerController.I.CurrentTime;
 		Mission.CountUpBoss();
 		Assert.Equal(time + 5, PlayerController.I.CurrentTime, 3);
+		Assert.Equal(3, Mission.CurrentLevel);
 	}
 
 	[Fact]
@@ -211,7 +212,7 @@ public class RuleGameplayTests : TestBase
 	}
 
 	[Fact]
-	public void OnlyOneBossIsOutAtATime()
+	public void OnlyOneBossIsOutAtATimeAndLaterWavesComeOutAroundItsGenerator()
 	{
 		StartRound();
 		Mission.LevelUp();
@@ -225,6 +226,10 @@ public class RuleGameplayTests : TestBase
 		do { EnemyController.I.ShuffleBoss(); second = EnemyController.I.EnemyGenerators.Single(g => g.IsBoss); } while (second == first);
 		second.OnTriggerEnter(Tank.collider);
 		Assert.Empty(second.GeneratedEnemy);
+		first.GeneratedEnemy[0].GetComponent<Enemy>().Damage(Vector3.zero);
+		Run("wait 15.1");
+		first.OnTriggerEnter(Tank.collider);
+		Assert.All(first.GeneratedEnemy, e => Assert.InRange((e.transform.position - first.transform.position).magnitude, 0f, 10f));
 	}
 
 	[Fact]
@@ -304,6 +309,7 @@ public class RuleGameplayTests : TestBase
 		Assert.Contains("[sound] play LOSE", output);
 		Assert.Equal("5300", Text("Result(Clone)/Panel Score/Label Bonus"));
 		Assert.Equal("label_c", Find("Result(Clone)/Panel Score/Rank").GetComponent<UISprite>().spriteName);
+		Assert.Equal("GAME OVER", Text("Result(Clone)/Panel Middle/Label StageClear"));
 		Assert.Equal(5300, CustomSaveData.save_field.totalPoint);
 	}
 

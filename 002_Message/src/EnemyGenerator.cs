@@ -177,9 +177,7 @@ public class EnemyGenerator : MonoBehaviour
 			// share a spot.
 			var GeneratePos = shuffle[i] + m_CacheTrans.position;
 			
-			// genaratePos is only set in GenerateBoss and is zero until then. After a boss spawn
-			// it adds a second copy of the boss position on top of this one.
-			var position = genaratePos + GeneratePos;
+			var position = GeneratePos;
 			//エネミー生成
 			var gameObject = Instantiate(Singleton<EnemyController>.GetInstance().GetSkeltonObj(enemyid),
 		                    				position,

@@ -55,6 +55,7 @@ public class MissionController : Singleton<MissionController>
 			if(m_CurrentAmount >= CurrentMission.Amount)
 			{
 				ClearAndStartMission();
+				LevelUp();
 			}
 		}
 	}
@@ -107,6 +108,7 @@ public class MissionController : Singleton<MissionController>
 			if(m_CurrentAmount >= CurrentMission.Amount)
 			{
 				ClearAndStartMission();
+				LevelUp();
 			}
 		}
 	}

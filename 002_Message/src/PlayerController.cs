@@ -246,6 +246,7 @@ public class PlayerController : Singleton<PlayerController>
 			{
 				if(GameController.I.GetCurrentStateNo () != GameController.STATE.RESULT && App.State != null)
 				{
+					GameController.IsGameOver = true;
 					App.State.Change(ApplicationManager.STATE.RESULT);
 				}
 				return;

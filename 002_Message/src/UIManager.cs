@@ -79,11 +79,12 @@ public class UIManager : MonoBehaviour
 		m_FadeSprite.color = color;
 	}
 
-	// 今の濃さからtoまでtime秒かけて変え、終わったらcallback. 重なったフェードもそれぞれ最後まで進む
+	// 今の濃さからtoまで実時間でtime秒かけて変え(timeScaleが0でも進む)、終わったらcallback. 重なったフェードもそれぞれ最後まで進む
 	private IEnumerator _Fade(float to, float time, Action callback)
 	{
 		float from = m_FadeSprite.color.a;
-		for(float t = 0f; t < time; t += Time.deltaTime)
+		float start = Time.realtimeSinceStartup;
+		for(float t = 0f; t < time; t = Time.realtimeSinceStartup - start)
 		{
 			DispFade(from + (to - from) * t / time);
 			yield return null;
@@ -97,12 +98,14 @@ public class UIManager : MonoBehaviour
 	}
 	#endregion
 
-	// リザルト画面を作って開く(結果はUIResultが計算する)
+	// リザルト画面を作って開き、スコアと順位を表示する(結果はUIResultが計算する)
 	public void CreateResult(string score, string rank, bool isHighScore)
 	{
 		GameObject result = Instantiate(m_ResultPrefab) as GameObject;
 		result.transform.parent = transform;
-		result.GetComponent<UIResultClear>().Open();
+		UIResultClear clear = result.GetComponent<UIResultClear>();
+		clear.Open();
+		clear.SetScoreAndRank(score, rank, isHighScore);
 	}
 
 	#region SNS投稿

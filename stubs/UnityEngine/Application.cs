@@ -4,14 +4,15 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal const float c_FixedDeltaTime = 0.02f;
-		static double s_Time, s_FixedTime;
+		static double s_Time, s_FixedTime, s_RealTime;
 		internal static bool s_InFixed;
 
 		public static float timeScale = 1f;
 		public static float deltaTime { get { return s_InFixed ? c_FixedDeltaTime : timeScale / EngineLoop.FramesPerSecond; } }
 		public static float time { get { return (float)(s_InFixed ? s_FixedTime : s_Time); } }
+		public static float realtimeSinceStartup { get { return (float)s_RealTime; } }	// the host's frames, unscaled
 
-		internal static void BeginFrame() { s_Time += timeScale / (double)EngineLoop.FramesPerSecond; }
+		internal static void BeginFrame() { s_Time += timeScale / (double)EngineLoop.FramesPerSecond; s_RealTime += 1.0 / EngineLoop.FramesPerSecond; }
 
 		// True while a fixed step of 0.02 s (scaled time) is due; Time.time and deltaTime are then the fixed step's.
 		internal static bool BeginFixedStep()
@@ -21,7 +22,7 @@ namespace UnityEngine
 			return s_InFixed = true;
 		}
 
-		internal static void Reset() { s_Time = s_FixedTime = 0; s_InFixed = false; timeScale = 1f; }
+		internal static void Reset() { s_Time = s_FixedTime = s_RealTime = 0; s_InFixed = false; timeScale = 1f; }
 	}
 
 	public static class Application
