@@ -7,6 +7,10 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
+		// The native bridge's answers (README, Settings): the installed packages and a Google+ sign-in already made.
+		string packages = Environment.GetEnvironmentVariable("NATIVE_PACKAGES") ?? "";
+		Native.InstalledPackages.UnionWith(packages.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
+		Native.GooglePlusSignedIn = Environment.GetEnvironmentVariable("NATIVE_GOOGLEPLUS") == "1";
 		Scenes.Boot(args.Length > 0 && args[0] == "demo" ? "demo" : "game", null);
 		Console.WriteLine("commands: " + Commands.Help);
 		Console.WriteLine(Commands.Execute("frames 1"));

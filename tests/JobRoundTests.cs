@@ -36,7 +36,11 @@ public class JobRoundTests : TestBase
 		Assert.Contains(EngineLoop.Roots, r => r.name == "Bullet(Clone)");
 		Assert.True(TimerShown < timer);
 
-		Wait(58);
+		Drive(0, 1, 12);	// at the wall (z 99 to 101) and pressing on it
+		Assert.InRange(Tank.transform.position.z, 96.9f, 97.1f);
+		Assert.InRange(Tank.CurrentHealth, 11f, 13.5f);		// the wall's scratches
+
+		Wait(46);
 		Assert.Equal(ApplicationManager.STATE.RESULT, AppState);
 	}
 

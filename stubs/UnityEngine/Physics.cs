@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Physics.Raycast and the fixed step (bodies move by velocity; overlapping colliders get the collision and trigger messages; no collision response).
+// Stand-in for the Unity engine: Physics.Raycast and the fixed step (bodies move by velocity; overlapping colliders get the collision and trigger messages; a moving body is pushed out of a solid collider that has no body).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,12 +33,36 @@ namespace UnityEngine
 
 		static bool Moving(Rigidbody body) => body != null && !body.isKinematic;
 		static Vector3 Velocity(Rigidbody body) => body != null ? body.velocity : Vector3.zero;
+		static float[] Axes(Vector3 v) => new[] { v.x, v.y, v.z };
+
+		/// <summary>
+		/// The plainest collision response: the body is pushed out of the solid box along the axis of least overlap and loses its
+		/// velocity into it. Touching faces stay in contact, so the collision messages go on while the body presses on the solid.
+		/// </summary>
+		static void PushOut(Rigidbody body, Bounds box, Bounds solid)
+		{
+			float[] low = Axes(box.min), high = Axes(box.max), solidLow = Axes(solid.min), solidHigh = Axes(solid.max);
+			float[] velocity = Axes(body.velocity), move = new float[3];
+			int axis = 0;
+			float depth = float.MaxValue;
+			for (int k = 0; k < 3; k++)
+			{
+				float d = Math.Min(high[k], solidHigh[k]) - Math.Max(low[k], solidLow[k]);
+				if (d < depth) { depth = d; axis = k; }
+			}
+			float side = low[axis] + high[axis] < solidLow[axis] + solidHigh[axis] ? -1f : 1f;
+			move[axis] = side * depth;
+			if (velocity[axis] * side < 0f) velocity[axis] = 0f;
+			body.transform.position += new Vector3(move[0], move[1], move[2]);
+			body.velocity = new Vector3(velocity[0], velocity[1], velocity[2]);
+		}
 
 		/// <summary>
 		/// One fixed step, called by EngineLoop after FixedUpdate: non-kinematic bodies move by their velocity (gravity pulls those
 		/// not resting on a collider below), then every overlapping pair of enabled colliders on active objects is found.
 		/// As in the engine, a collision needs a non-kinematic body on one side and a trigger needs a body on one side.
-		/// Both objects get OnCollisionEnter/OnCollisionStay (a Collision) or OnTriggerEnter (the other Collider);
+		/// Both objects get OnCollisionEnter/OnCollisionStay (a Collision) or OnTriggerEnter (the other Collider); a non-kinematic
+		/// body in a collision with a collider that has no body is then pushed out of it (PushOut).
 		/// OnTriggerExit follows when a trigger pair stops overlapping while both colliders are still enabled.
 		/// </summary>
 		internal static void Step(float fixedDelta)
@@ -81,6 +105,8 @@ namespace UnityEngine
 					string method = stay ? "OnCollisionStay" : "OnCollisionEnter";
 					messages.Add((a, ra, method, new Collision { gameObject = b.gameObject, contacts = contacts, relativeVelocity = Velocity(ra) - Velocity(rb) }));
 					messages.Add((b, rb, method, new Collision { gameObject = a.gameObject, contacts = contacts, relativeVelocity = Velocity(rb) - Velocity(ra) }));
+					if (rb == null) { PushOut(ra, boxes[i], boxes[j]); boxes[i] = a.bounds; }
+					if (ra == null) { PushOut(rb, boxes[j], boxes[i]); boxes[j] = b.bounds; }
 				}
 			}
 			var present = new HashSet<Collider>(colliders);
