@@ -190,7 +190,8 @@ public static class Commands
 				s["tank"] = "at (" + Mathf.RoundToInt(tank.transform.position.x).ToString() + ", " + Mathf.RoundToInt(tank.transform.position.z).ToString() + ") health " +
 					N(tank.CurrentHealth) + "/" + N(tank.CurrentHealth / Math.Max(tank.GetHealthRatio(), 1e-6f)) + (tank.IsDead ? " DEAD" : "");
 			Enemy[] enemies = EnemyController.I.gameObject.GetComponentsInChildren<Enemy>();
-			s["enemies"] = enemies.Length + (enemies.Any(e => e.IsBoss) ? " (boss)" : "");
+			s["enemies"] = enemies.Length + (enemies.Any(e => e.IsBoss) ? " (boss)" : "") + string.Concat(enemies.Select(e =>
+				" (" + Mathf.RoundToInt(e.transform.position.x).ToString() + ", " + Mathf.RoundToInt(e.transform.position.z).ToString() + ")"));
 			MissionController mission = MissionController.I;
 			s["mission"] = "level " + mission.CurrentLevel + " " + (MissionTypeDef)mission.CurrentMission.MissionType + " " + mission.CurrentAmount + "/" +
 				mission.CurrentMission.Amount + ", survivors " + All<Hostage>().Count() + ", heli " + mission.m_Helicopter.GetComponent<ResuceHeli>().Mode;
