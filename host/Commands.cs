@@ -148,6 +148,7 @@ public static class Commands
 	}
 
 	static string N(float v) { return v.ToString("0.#", CultureInfo.InvariantCulture); }
+	static string At(Transform t) { return "(" + Mathf.RoundToInt(t.position.x).ToString() + ", " + Mathf.RoundToInt(t.position.z).ToString() + ")"; }	// on the ground, in whole units
 
 	// What a player can see and hear now, as key/value pairs.
 	static Dictionary<string, string> Snapshot()
@@ -187,11 +188,10 @@ public static class Commands
 				if (hud.transform.Find(name).gameObject.activeSelf) s["hud " + name] = "shown";
 			Tank tank = PlayerController.I.CurrentTank;
 			if (tank != null)
-				s["tank"] = "at (" + Mathf.RoundToInt(tank.transform.position.x).ToString() + ", " + Mathf.RoundToInt(tank.transform.position.z).ToString() + ") health " +
+				s["tank"] = "at " + At(tank.transform) + " health " +
 					N(tank.CurrentHealth) + "/" + N(tank.CurrentHealth / Math.Max(tank.GetHealthRatio(), 1e-6f)) + (tank.IsDead ? " DEAD" : "");
 			Enemy[] enemies = EnemyController.I.gameObject.GetComponentsInChildren<Enemy>();
-			s["enemies"] = enemies.Length + (enemies.Any(e => e.IsBoss) ? " (boss)" : "") + string.Concat(enemies.Select(e =>
-				" (" + Mathf.RoundToInt(e.transform.position.x).ToString() + ", " + Mathf.RoundToInt(e.transform.position.z).ToString() + ")"));
+			s["enemies"] = enemies.Length + (enemies.Any(e => e.IsBoss) ? " (boss)" : "") + string.Concat(enemies.Select(e => " " + At(e.transform)));
 			MissionController mission = MissionController.I;
 			s["mission"] = "level " + mission.CurrentLevel + " " + (MissionTypeDef)mission.CurrentMission.MissionType + " " + mission.CurrentAmount + "/" +
 				mission.CurrentMission.Amount + ", survivors " + All<Hostage>().Count() + ", heli " + mission.m_Helicopter.GetComponent<ResuceHeli>().Mode;
