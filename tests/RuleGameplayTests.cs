@@ -226,9 +226,21 @@ public class RuleGameplayTests : TestBase
 		do { EnemyController.I.ShuffleBoss(); second = EnemyController.I.EnemyGenerators.Single(g => g.IsBoss); } while (second == first);
 		second.OnTriggerEnter(Tank.collider);
 		Assert.Empty(second.GeneratedEnemy);
-		first.GeneratedEnemy[0].GetComponent<Enemy>().Damage(Vector3.zero);
+		// shot dead, the burning boss leaves its generator too
+		Transform boss = first.GeneratedEnemy[0].transform;
+		Tank.transform.position = boss.position - new Vector3(0, 0, 15);
+		for (int i = 0; i < 60 && boss.GetComponent<ObjectBurner>() == null; i++)
+		{
+			Vector3 aim = (boss.position - Tank.transform.position).normalized;
+			Run(System.FormattableString.Invariant($"stick 1 {aim.x} {aim.z}"));
+			Run("wait 0.2");
+		}
+		Run("release 1");
+		Assert.NotNull(boss.GetComponent<ObjectBurner>());
+		Assert.Empty(first.GeneratedEnemy);
 		Run("wait 15.1");
 		first.OnTriggerEnter(Tank.collider);
+		Assert.NotEmpty(first.GeneratedEnemy);
 		Assert.All(first.GeneratedEnemy, e => Assert.InRange((e.transform.position - first.transform.position).magnitude, 0f, 10f));
 	}
 

@@ -217,8 +217,8 @@ public class Enemy : CharacterBase {
 				}
 				// 撃ってくるタイプ(タンク)なら、火柱を上げて、ドンドン燃えます
 				else {
-					// The tank is not destroyed here; it is removed from EnemyController and
-					// counted directly, without the generator removal or the totalKill increment
+					// The tank is not destroyed here; it is removed from its generator and
+					// EnemyController and counted directly, without the totalKill increment
 					// that ToDestroy does.
 					gameObject.AddComponent<ObjectBurner>();
 					gameObject.AddComponent<EnemyTankDead>();
@@ -226,6 +226,7 @@ public class Enemy : CharacterBase {
 						App.Sound.FadeBGM("CAR_03",1f,SoundManager.SOUND_KIND.BGM_00);
 					}
 
+					m_Generator.RemoveFromEnemy(gameObject);
 					Singleton<EnemyController>.I.RemoveEnemy(this);
 					Singleton<PlayerController>.I.AddBeatCount(this);
 				}
