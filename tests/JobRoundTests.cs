@@ -14,8 +14,7 @@ public class JobRoundTests : TestBase
 	static void FireAtTheNearestEnemy()
 	{
 		Vector3 tank = Tank.transform.position;
-		Vector3 aim = Enemies.Select(e => e.transform.position - tank).OrderBy(d => d.magnitude).First().normalized;
-		Run(System.FormattableString.Invariant($"stick 1 {aim.x} {aim.z}"));
+		FireAt(Enemies.Select(e => e.transform.position).OrderBy(p => (p - tank).magnitude).First());
 	}
 
 	[Fact]

@@ -231,8 +231,7 @@ public class RuleGameplayTests : TestBase
 		Tank.transform.position = boss.position - new Vector3(0, 0, 15);
 		for (int i = 0; i < 60 && boss.GetComponent<ObjectBurner>() == null; i++)
 		{
-			Vector3 aim = (boss.position - Tank.transform.position).normalized;
-			Run(System.FormattableString.Invariant($"stick 1 {aim.x} {aim.z}"));
+			FireAt(boss.position);
 			Run("wait 0.2");
 		}
 		Run("release 1");

@@ -83,4 +83,6 @@ public abstract class TestBase : IDisposable
 	protected void StartRound() { ToLobby(); Click("Robby/Grid/Tank0/Start/TankSelect_0"); Wait(4); }
 
 	protected static void Drive(float x, float z, float seconds) { Run(FormattableString.Invariant($"stick 0 {x} {z}")); Wait(seconds); Run("release 0"); }
+	// Presses the fire stick towards a point on the ground.
+	protected static void FireAt(Vector3 target) { Vector3 aim = (target - Tank.transform.position).normalized; Run(FormattableString.Invariant($"stick 1 {aim.x} {aim.z}")); }
 }
