@@ -51,6 +51,7 @@ public class JobRoundTests : TestBase
 		Drive(0, 1, 3.5f);
 		int enemies = Enemies.Length;
 		Assert.True(enemies > 0, "a wave came out");
+		Assert.All(Enemies, e => Assert.Contains(e, EnemyController.I.Enemies));
 
 		for (int i = 0; i < 20 && Enemies.Length == enemies; i++)
 		{
@@ -121,8 +122,11 @@ public class JobRoundTests : TestBase
 	{
 		Saved();
 		StartRound();
+		EnemyController.I.EnemyGenerators.First().OnTriggerEnter(Tank.collider);
+		Run("frames 1");
 		Run("pause");
 		Assert.Equal(GameController.STATE.PAUSE, GameState);
+		Assert.All(EnemyController.I.Enemies, e => Assert.False(e.enabled));
 		Assert.True(Shown("PauseMenu"));
 		int timer = TimerShown;
 		Wait(1);
@@ -134,12 +138,14 @@ public class JobRoundTests : TestBase
 		Click("PauseMenu/Panel Front/Button Close");
 		Assert.False(Shown("PauseMenu"));
 		Assert.Equal(GameController.STATE.GAME, GameState);
+		Assert.NotEmpty(EnemyController.I.Enemies);
+		Assert.All(EnemyController.I.Enemies, e => Assert.True(e.enabled));
 		Wait(1);
 		Assert.True(TimerShown < timer);
 
 		Run("pause");
 		Click("PauseMenu/Panel Button/Button Retry");
-		Wait(1);
+		Wait(1.1f);	// the fade out, then the round's first frame
 		Assert.Equal(GameController.STATE.GAME, GameState);
 		Assert.True(TimerShown >= 58, "a new round started");
 

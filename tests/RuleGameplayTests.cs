@@ -1,6 +1,7 @@
 // Rules of a round: the mission lottery, bonus time, level cap and helicopter (MissionController, ResuceHeli), the tank's
 // damage stages, flash, heal and single death (Tank), generators' waves and bosses (EnemyGenerator, EnemyController),
-// enemies' distance rules and combos (Enemy, PlayerController), pickups (Energy), pausing, the result's bonus and the class.
+// enemies' distance rules, combos and bullet kills (Enemy, Bullet, PlayerController), a tank's burst sound (EnemyTank),
+// pickups (Energy), pausing, time up, the result's bonus and stars, and the class.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -159,6 +160,25 @@ public class RuleGameplayTests : TestBase
 		return EnemyController.I.EnemyGenerators.Single(g => g.transform.position == new Vector3(x, 0, z));
 	}
 
+	// At the boss mission (level 2) the tank enters the generator that holds the boss, and the boss comes out.
+	static EnemyGenerator BossOut()
+	{
+		Mission.LevelUp();
+		Mission.LevelUp();
+		EnemyGenerator generator = EnemyController.I.EnemyGenerators.Single(g => g.IsBoss);
+		generator.OnTriggerEnter(Tank.collider);
+		return generator;
+	}
+
+	// The tank enters the generator there, and its wave comes out.
+	static EnemyGenerator WaveAt(float x, float z)
+	{
+		EnemyGenerator generator = GeneratorAt(x, z);
+		generator.OnTriggerEnter(Tank.collider);
+		Run("frames 1");
+		return generator;
+	}
+
 	[Fact]
 	public void AGeneratorSpawnsAgainOnlyWhenItsWaveIsGoneAndFifteenSecondsHavePassed()
 	{
@@ -215,10 +235,7 @@ public class RuleGameplayTests : TestBase
 	public void OnlyOneBossIsOutAtATimeAndLaterWavesComeOutAroundItsGenerator()
 	{
 		StartRound();
-		Mission.LevelUp();
-		Mission.LevelUp();
-		EnemyGenerator first = EnemyController.I.EnemyGenerators.Single(g => g.IsBoss);
-		first.OnTriggerEnter(Tank.collider);
+		EnemyGenerator first = BossOut();
 		Assert.True(first.GeneratedEnemy.Single().GetComponent<Enemy>().IsBoss);
 		Assert.Equal(first.GeneratedEnemy[0], EnemyController.I.BossObject);
 		Assert.False(first.IsBoss);
@@ -236,6 +253,7 @@ public class RuleGameplayTests : TestBase
 		}
 		Run("release 1");
 		Assert.NotNull(boss.GetComponent<ObjectBurner>());
+		Assert.Empty(EnemyController.I.gameObject.GetComponentsInChildren<EnemyRagDoll>());	// a tank burns, it is not thrown
 		Assert.Empty(first.GeneratedEnemy);
 		Run("wait 15.1");
 		first.OnTriggerEnter(Tank.collider);
@@ -247,9 +265,7 @@ public class RuleGameplayTests : TestBase
 	public void EnemiesFreezeBeyondFortyAndGoUncountedBeyondAHundred()
 	{
 		StartRound();
-		EnemyGenerator generator = GeneratorAt(0, 35);
-		generator.OnTriggerEnter(Tank.collider);
-		Run("frames 1");
+		EnemyGenerator generator = WaveAt(0, 35);
 		Transform near = generator.GeneratedEnemy[0].transform, far = generator.GeneratedEnemy[1].transform;
 		near.position = new Vector3(0, 0, -60);
 		far.position = new Vector3(0, 0, -110);
@@ -268,9 +284,7 @@ public class RuleGameplayTests : TestBase
 	public void KillsWithinHalfASecondMakeACombo()
 	{
 		StartRound();
-		EnemyGenerator generator = GeneratorAt(0, 35);
-		generator.OnTriggerEnter(Tank.collider);
-		Run("frames 1");
+		EnemyGenerator generator = WaveAt(0, 35);
 		Enemy[] wave = generator.GeneratedEnemy.Select(e => e.GetComponent<Enemy>()).ToArray();
 		UILabel combo = Commands.Find("Game/GameUI/Combo").GetComponent<UILabel>();
 		wave[0].Damage(Vector3.zero);
@@ -284,6 +298,46 @@ public class RuleGameplayTests : TestBase
 		Assert.Equal(0, PlayerController.I.ComboCount);
 		Assert.Equal(3, PlayerController.I.BeatCount);
 		Assert.Equal(30, PlayerController.I.CurrentScore);
+	}
+
+	[Fact]
+	public void WithoutARagdollOrAnEffectABulletStillKillsAndIsGone()
+	{
+		StartRound();
+		EnemyGenerator generator = WaveAt(0, 35);
+		foreach (GameObject enemy in generator.GeneratedEnemy) enemy.GetComponent<Enemy>().RagDollPrefab = null;
+		Tank.transform.position = new Vector3(0, 0, 20);
+		for (int i = 0; i < 30 && PlayerController.I.BeatCount == 0; i++)
+		{
+			FireAt(generator.GeneratedEnemy.OrderBy(e => (e.transform.position - Tank.transform.position).magnitude).First().transform.position);
+			Run("wait 0.2");
+		}
+		Assert.Equal(1, PlayerController.I.BeatCount);
+		Assert.Equal(2, generator.GeneratedEnemy.Count);
+		Assert.DoesNotContain(Lines, l => l.StartsWith("[exception]"));
+		// a bullet with no explosion is still removed at the end of its range
+		Run("stick 1 0 -1");
+		Run("frames 1");
+		Run("release 1");
+		GameObject bullet = EngineLoop.Roots.Last(r => r.name == "Bullet(Clone)");
+		bullet.GetComponent<Bullet>().m_Effect = null;
+		Run("wait 1");
+		Assert.True(bullet == null);
+	}
+
+	[Fact]
+	public void ATankDyingInAMachineGunBurstStopsItsSound()
+	{
+		StartRound();
+		EnemyGenerator generator = BossOut();
+		EnemyTank boss = generator.GeneratedEnemy[0].GetComponent<EnemyTank>();
+		Scenes.Set(boss, "m_RotationAttackRate", 100f);
+		Tank.transform.position = boss.transform.position - new Vector3(0, 0, 15);
+		for (int i = 0; i < 150 && !SoundManager.I.CheckPlay("MACHINEGUN"); i++) Run("frames 1");
+		Assert.True(SoundManager.I.CheckPlay("MACHINEGUN"));
+		Scenes.Set(boss, "m_CurrentHelth", 0f);
+		Run("frames 1");
+		Assert.False(SoundManager.I.CheckPlay("MACHINEGUN"));
 	}
 
 	[Fact]
@@ -306,6 +360,10 @@ public class RuleGameplayTests : TestBase
 			Assert.False(taken.gameObject.activeSelf);
 			Assert.InRange(energies.Count(e => e.gameObject.activeSelf), 0, Mission.CurrentMission.Energy);
 		}
+		// a stage with a single spot: taking its pickup does not hang the game
+		energies.RemoveRange(1, energies.Count - 1);
+		Assert.True(System.Threading.Tasks.Task.Run(() => { EnergyController.I.Start(); energies[0].ToGet(); Run("frames 4"); }).Wait(10000));
+		Assert.False(energies[0].gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -322,6 +380,23 @@ public class RuleGameplayTests : TestBase
 		Assert.Equal("label_c", Find("Result(Clone)/Panel Score/Rank").GetComponent<UISprite>().spriteName);
 		Assert.Equal("GAME OVER", Text("Result(Clone)/Panel Middle/Label StageClear"));
 		Assert.Equal(5300, CustomSaveData.save_field.totalPoint);
+		// the star layout lights as many stars as the rank
+		Find("Result(Clone)").GetComponent<UIResultClear>().SetScoreAndRank("5300", 2);
+		Assert.Equal(new[] { true, true, false }, new[] { "Left", "Center", "Right" }.Select(s => Shown("Result(Clone)/Panel Star/" + s + " Sprite (icon_star)")));
+	}
+
+	[Fact]
+	public void AfterTimeUpTheFireStickNoLongerFires()
+	{
+		Saved();
+		StartRound();
+		PlayerController.I.AddTimer(0.5f - PlayerController.I.CurrentTime);
+		Run("stick 1 0 -1");
+		Wait(1);
+		Assert.DoesNotContain("[sound] play EMIT", Run("wait 0.8"));
+		Run("release 1");
+		Wait(1);
+		Assert.Equal(ApplicationManager.STATE.RESULT, AppState);
 	}
 
 	[Fact]

@@ -1,5 +1,5 @@
 // Rules of the sound engine (SoundManager, SoundObject): one play per key, the 64-slot pool, the SE replay guard,
-// fades, StopBGM with no key, and the channel kinds. The title menu is running (its TITLE music on BGM_00).
+// fades, StopBGM with no key, PauseAll, and the channel kinds. The title menu is running (its TITLE music on BGM_00).
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -95,6 +95,23 @@ public class RuleSoundTests : TestBase
 		// with nothing on a channel, a fade starts the music there
 		Assert.True(Sound.FadeBGM("RESULT_BGM", 0.5f, Kind.BGM_02));
 		Assert.True(Sound.m_Object.Single(o => o.IsSoundName("RESULT_BGM")).IsSounKind(Kind.BGM_02));
+		// a free slot told to fade takes the music at once and fades it in
+		SoundObject free = Sound.m_Object.First(o => o.IsReady());
+		Assert.True(free.Fade2BGM("CAR_00", (AudioClip)Resources.Load("Sound/BGM/CAR_00", typeof(AudioClip)), 1f, 0.8f, Kind.BGM_03));
+		Assert.DoesNotContain("[exception]", Run("frames 15"));
+		Assert.Equal(0.4f, Sound.GetVolume(free.GetHandle()), 2);
+	}
+
+	[Fact]
+	public void PauseAllStopsTheMusicOfEveryChannelAndPlaysItAgain()
+	{
+		ToTitle();
+		Sound.PlayBGM("GAME", 0f, Kind.BGM_01);
+		Sound.PauseAll(true);
+		Assert.Empty(Music);
+		Sound.PauseAll(false);
+		Assert.True(Sound.m_Object.Single(o => o.IsSoundName("TITLE")).IsSounKind(Kind.BGM_00));
+		Assert.True(Sound.m_Object.Single(o => o.IsSoundName("GAME")).IsSounKind(Kind.BGM_01));
 	}
 
 	[Fact]

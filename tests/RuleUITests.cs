@@ -69,6 +69,8 @@ public class RuleUITests : TestBase
 	public void ALockedFirstTankIsForcedOpen()
 	{
 		Saved(tank0Level: -1);
+		CustomSaveData.save_field.unlockStatus.Remove(3);	// a save without tank 3's entry
+		CustomSaveData.Save();
 		ToLobby();
 		Assert.Equal(0, CustomSaveData.save_field.unlockStatus[0]);
 		Assert.False(Find(Tank0 + "Lock").GetComponent<UISprite>().enabled);
@@ -76,6 +78,7 @@ public class RuleUITests : TestBase
 		Assert.False(Find(Tank0 + "Unlock/TankSelect_0").activeSelf);
 		Assert.True(Find(Tank1 + "Lock").GetComponent<UISprite>().enabled);
 		Assert.False(Find(Tank1 + "Start/TankSelect_1").activeSelf);
+		Assert.True(Find("Robby/Grid/Tank3/Lock").GetComponent<UISprite>().enabled);
 	}
 
 	[Fact]
@@ -108,7 +111,7 @@ public class RuleUITests : TestBase
 	{
 		Saved(points: 2700, tank0Level: 8);
 		ToLobby();
-		Assert.Equal("MAX", Text(Tank0 + "Cost"));
+		Assert.Equal("2700", Text(Tank0 + "Cost"));
 		Assert.True(Shown(Tank0 + "Upgrade/TankSelect_0") && Enabled(Tank0 + "Upgrade/TankSelect_0"));
 		Assert.Contains("[sound] play UPGRADE", Click(Tank0 + "Upgrade/TankSelect_0"));
 		Assert.Equal(0, CustomSaveData.save_field.totalPoint);
@@ -128,12 +131,13 @@ public class RuleUITests : TestBase
 		Saved();	// the tutorial holds pausing back
 		StartRound();
 		Transform button = Commands.Find("Game/GameUI/Button Pause").transform;
+		button.localScale = new Vector3(0.5f, 0.5f, 1);
 		Run(device + " down " + downX + " " + downY);
-		Assert.Equal(downX == 440 ? 1.05f : 1f, button.localScale.x, 3);
+		Assert.Equal(downX == 440 ? 0.525f : 0.5f, button.localScale.x, 3);
 		Run(device + " up " + upX + " " + upY);
 		Run("frames 1");
 		Assert.Equal(clicked, GameController.IsPause);
-		Assert.Equal(Vector3.one, button.localScale);
+		Assert.Equal(new Vector3(0.5f, 0.5f, 1), button.localScale);
 	}
 
 	[Fact]

@@ -46,10 +46,12 @@ public class Bullet : MonoBehaviour {
 	
 		// The flag keeps the effect from spawning twice when a collision and the range check land
 		// in the same frame.
-		if( IsEffectEnable == false && m_Effect != null) {
+		if( IsEffectEnable == false) {
 			
 			IsEffectEnable = true;
-			Instantiate( m_Effect, gameObject.transform.position, Quaternion.Euler( Vector3.zero));
+			if( m_Effect != null) {
+				Instantiate( m_Effect, gameObject.transform.position, Quaternion.Euler( Vector3.zero));
+			}
 			
 			// 爆発後
 			renderer.enabled = false;

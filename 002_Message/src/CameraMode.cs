@@ -11,8 +11,8 @@ public class CameraMode : Singleton<CameraMode> {
 	// Use this for initialization
 	protected override void Init (){
 		base.Init ();
-		// Rotation captured once here; Update reapplies it every frame and pins the position to
-		// Offset.
+		// Rotation captured once here; Update keeps its tilt, turns it about the vertical axis at
+		// RotationSpeed degrees a second and pins the position to Offset.
 		m_InitEuler = transform.rotation.eulerAngles;
 	}
 
@@ -26,6 +26,6 @@ public class CameraMode : Singleton<CameraMode> {
 		m_CacheTrans.position = Offset;
 		Vector3 temp = m_CacheTrans.rotation.eulerAngles;
 		temp.y += Time.deltaTime * RotationSpeed;
-		m_CacheTrans.rotation = Quaternion.Euler( m_InitEuler);
+		m_CacheTrans.rotation = Quaternion.Euler( m_InitEuler.x, temp.y, m_InitEuler.z);
 	}
 }

@@ -85,6 +85,8 @@ public class EX2D_GUIController : MonoBehaviour
 	protected string mBeginInputButton;
 	
 	protected EX2D_Button mPressedButton;
+	//押したボタンの元の大きさ
+	private Vector3 mPressedButtonScale;
 	
 	protected void CheckTouch()
 	{
@@ -139,6 +141,7 @@ public class EX2D_GUIController : MonoBehaviour
 					if(tempButton.ButtonScaleEnable)
 					{
 						Vector3 tempScale = mPressedButton.gameObject.transform.localScale;
+						mPressedButtonScale = tempScale;
 						mPressedButton.gameObject.transform.localScale = new Vector3(tempScale.x * mPressedScale.x,tempScale.y * mPressedScale.y , tempScale.z *mPressedScale.z);
 					}
 
@@ -188,9 +191,8 @@ public class EX2D_GUIController : MonoBehaviour
 			//ボタンを開始した際に大きさを変えていた場合は小さいサイズに戻す
 			if( ((Object)mPressedButton != null) && (mPressedButton.ButtonScaleEnable))
 			{
-				// Scale is reset to exactly 1, not divided by the press scale, so a button first
-				// scaled to another size loses that scale.
-				mPressedButton.gameObject.transform.localScale = new Vector3(1,1,1);
+				// Back to the scale the button had when it was pressed.
+				mPressedButton.gameObject.transform.localScale = mPressedButtonScale;
 			}
 			//OnTouchUp		
 			mPressedButton = null;

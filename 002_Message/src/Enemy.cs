@@ -181,9 +181,6 @@ public class Enemy : CharacterBase {
 		// Playerが扱う弾に当たったら、Damage
 		if( collision.gameObject.layer == LayerMaskDef.PlayerBullet) {
 
-			// RagDoll用プレハブが指定されているなら
-			GameObject __ragdoll = CreateRagDoll();
-		
 			Bullet __bullet = collision.gameObject.GetComponent< Bullet>();
 			Singleton<SoundManager>.I.PlaySE( m_SEHit);
 			
@@ -201,12 +198,17 @@ public class Enemy : CharacterBase {
 				// 撃ってこないタイプ(ゾンビ)なら、主戦力でHPが低いので、１発で４散
 				if( !m_IsTank) {
 					
+					// RagDoll用プレハブが指定されているなら
+					GameObject __ragdoll = CreateRagDoll();
+
 					// 衝撃の方向を取る
 					var __velocity = __bullet.ImpactForce * ( m_CacheTrans.position - __bullet.transform.position) + new Vector3( 0f, __bullet.UpForce, 0f);
 					__velocity.y = 10000f;
 					
-					Transform __root = __ragdoll.transform.FindChild( "biped");
-					__root.rigidbody.AddForce(__velocity);
+					if( __ragdoll != null) {
+						Transform __root = __ragdoll.transform.FindChild( "biped");
+						__root.rigidbody.AddForce(__velocity);
+					}
 
                     m_ef = (GameObject)Instantiate(m_DeadEffect, this.gameObject.transform.position + Vector3.up, Quaternion.Euler(Vector3.zero));
                     m_ef.transform.parent = Singleton<EnemyController>.I.transform;
@@ -237,7 +239,7 @@ public class Enemy : CharacterBase {
 			if( RagDollPrefab != null){
 				// Only contacts with a relative speed above 5 kill; slower ones just play the hit
 				// sound.
-				if(collision.relativeVelocity.magnitude > 5f){
+				if(collision.relativeVelocity.magnitude > 5f && m_IsDead == false){
 					m_IsDead = true;				// 二重にカウントしないように念のため
 					Damage(Singleton<PlayerController>.I.CurrentTank.GetVelocity());
 				}

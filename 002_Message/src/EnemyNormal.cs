@@ -9,7 +9,8 @@ public class EnemyNormal : Enemy
 	static readonly string MOTION_NORMAL = "crawl";
 	static readonly string MOTION_ATTACK = "scream";
 	
-	public void Start () {
+	protected override void Start () {
+		base.Start();
 	}
 
 	public void OnCollisionEnter(Collision collision)

@@ -44,6 +44,8 @@ public class EnemyTank : Enemy
 	
 	private float m_RotateTimer;
 	
+	private int m_MachineGunSE;					// 回転射撃中の機関銃SE
+	
 	protected override void Start()
 	{
 		base.Start();
@@ -58,9 +60,10 @@ public class EnemyTank : Enemy
 	// Update is called once per frame
 	void Update () 
 	{
-		// A dead tank stops all its coroutines and its gauge, and skips the rest of Update every
-		// frame.
+		// A dead tank stops its machine-gun sound, all its coroutines and its gauge, and skips the
+		// rest of Update every frame.
 		if (m_CurrentHelth <= 0) {
+			Singleton<SoundManager>.I.StopSE (m_MachineGunSE);
 			StopAllCoroutines();
 			DestroyGauge();
 			return;
@@ -169,8 +172,9 @@ public class EnemyTank : Enemy
 		
 		m_Rotating = true;
 
-		// The key is kept so that this same looping sound can be stopped when the burst ends.
-		int playKey = Singleton<SoundManager>.I.PlaySE("MACHINEGUN");
+		// The key is kept so that this same sound can be stopped when the burst ends or the tank
+		// dies.
+		m_MachineGunSE = Singleton<SoundManager>.I.PlaySE("MACHINEGUN");
 		
 		float rotationShootingTimer = 0;
 		float rotationTimer = 0;
@@ -196,7 +200,7 @@ public class EnemyTank : Enemy
 		
 		m_Rotating = false;
 
-		Singleton<SoundManager>.I.StopSE (playKey);
+		Singleton<SoundManager>.I.StopSE (m_MachineGunSE);
 	}
 	
 	

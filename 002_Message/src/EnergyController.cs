@@ -38,8 +38,8 @@ public class EnergyController : Singleton<EnergyController>
 		for(int i = tempCount; i < energyCount; ++i)
 		{
 			int rand = Random.Range(0 , Energies.Count);
-			// Avoids the spot picked last time. With fewer than two entries this loop never ends.
-			while(m_Index == rand){
+			// Avoids the spot picked last time, where there is another spot to pick.
+			while(m_Index == rand && Energies.Count > 1){
 				rand = Random.Range(0 , Energies.Count);
 			}
 			

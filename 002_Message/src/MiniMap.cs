@@ -84,14 +84,14 @@ public class MiniMap : MonoBehaviour
 				dot.offset = t;
 				
 				poolIndex++;
-				// Pool exhausted: returning here also skips the heliport update and the surplus
-				// hide, so earlier dots keep their old state.
-				if( poolIndex == m_PoolDotCount ) return;
+				// Pool exhausted: no more dots, but the heliport is still updated.
+				if( poolIndex == m_PoolDotCount ) break;
 			}
 			
 			// Energy
 			foreach(var energy in EnergyController.I.Energies)
 			{
+				if( poolIndex == m_PoolDotCount ) break;
 				if(!energy.gameObject.activeSelf) continue;
 				
 				Vector3 t = (Vector2)new Vector2 (MAP_DISTANCE, -1* MAP_DISTANCE) + (energy.CacheTrans.position - playerPos).ConvertXZToVector2XY() * ZOOM;
@@ -103,7 +103,7 @@ public class MiniMap : MonoBehaviour
 				dot.offset = t;
 				
 				poolIndex++;
-				if( poolIndex == m_PoolDotCount ) return;
+				if( poolIndex == m_PoolDotCount ) break;
 			}
 			
 			// Heliport

@@ -158,12 +158,12 @@ public class PlayerController : Singleton<PlayerController>
 			m_CurrentTime -= Time.deltaTime;
 			GameUI.I.SetTimer(m_CurrentTime);
 			
-		    // This stays true every later frame, so ShowTimeUp is called again each frame until
-		    // the component is disabled.
+		    // StopTankAction disables this component, so time up is handled once and the sticks
+		    // no longer drive or fire.
 		    if(m_CurrentTime < 0.0f)
 			{
 				GameUI.I.SetTimer(0.0f);
-				m_CurrentTank.SetDirection(Vector3.zero);
+				StopTankAction();
 				GameUI.I.ShowTimeUp(()=>{
 					App.State.Change(ApplicationManager.STATE.RESULT);
 				});

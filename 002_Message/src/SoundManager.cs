@@ -366,9 +366,7 @@ public class SoundManager : Singleton<SoundManager>
         }
 
 		// 見つからなかったら新規でプレイバック
-		PlayBGM( key, fadeTime, kind );
-		
-        return true;
+        return ERROR_HANDLE != PlayBGM( key, fadeTime, kind );
     }
 
 //=============================================================================
@@ -506,7 +504,8 @@ public class SoundManager : Singleton<SoundManager>
             return 0;
         }
 
-        if( false == soundObj.Play( SOUND_KIND.MAX_BGM_NUM, key, setting.Clip, fadeTime, setting.Volume, loop ) )
+        // A negative volume (the default) takes the loaded volume.
+        if( false == soundObj.Play( SOUND_KIND.MAX_BGM_NUM, key, setting.Clip, fadeTime, ( volume < 0.0f ) ? setting.Volume : volume, loop ) )
         {
             return 0;
         }
@@ -682,21 +681,23 @@ public class SoundManager : Singleton<SoundManager>
 		// BGMを再開する
 		if( false == flg )
 		{
-			foreach ( var key in m_LastBGMName )
+			for ( int i = 0; i < m_LastBGMName.Length; ++i )
 			{
-                // FadeBGM with a zero fade also records each key into m_LastBGMName[0], so after
-                // the loop that entry holds the last one in the array.
-                FadeBGM( key, 0.0f, SOUND_KIND.BGM_00 );
+                // Each channel restarts its own last music; a channel never played has no name.
+                if ( null != m_LastBGMName[ i ] )
+                {
+                    FadeBGM( m_LastBGMName[ i ], 0.0f, ( SOUND_KIND )i );
+                }
 			}
 		}
 		// BGMを止める
 		else
 		{
-			foreach ( var key in m_LastBGMName )
+			for ( int i = 0; i < m_LastBGMName.Length; ++i )
 			{
-                // Keys here are never empty, so StopBGM does not clear m_LastBGMName, which is
-                // what lets the resume branch find them again.
-                StopBGM( key, 0.0f, SOUND_KIND.BGM_00 );
+                // A named key does not clear m_LastBGMName, which is what lets the resume branch
+                // find it again.
+                StopBGM( m_LastBGMName[ i ], 0.0f, ( SOUND_KIND )i );
 			}
 		}
     }

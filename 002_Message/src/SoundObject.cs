@@ -164,12 +164,15 @@ public class SoundObject
                 return;
             }
 
-            // If the source was not playing, PAUSE is still set while m_PrevState stays as it was.
+            // PAUSE状態のときは再開できなくなるので、前の状態を記録しておく(二度目のPAUSEでは上書きしない)
+            if( SoundObject.STATE.PAUSE != m_State )
+            {
+                m_PrevState = m_State;
+            }
+
+            // A source that does not report playing (a one-shot) is not paused, but PAUSE is set.
             if( true == m_AudioSource.isPlaying )
             {
-                // PAUSE状態のときは再開できなくなるので、前の状態を記録しておく
-                m_PrevState = m_State;
-
                 // 止める
                 m_AudioSource.Pause();
             }
@@ -437,9 +440,9 @@ public class SoundObject
             return true;
         }
 
-        // A busy slot of another kind is freed and reused for this music right away.
-        if ( false == IsReady() 
-        &&   false == IsSounKind( kind )
+        // A free slot, or a busy slot of another kind (freed first), takes this music right away.
+        if ( true == IsReady() 
+        ||   false == IsSounKind( kind )
            )
         {
             Release();

@@ -502,7 +502,7 @@
 			direction+=d;
 		}
 
-		// An empty sample list gives NaN here; the IsNaN check below stops that being written to
+		// An empty sample list gives NaN here; the IsNaN checks keep that from the rotation and the
 		// velocity.
 		direction /= m_Directions.Count;
 
@@ -510,7 +510,7 @@
 
 
 
-		if(direction != Vector3.zero)
+		if(direction != Vector3.zero && !float.IsNaN(direction.x))
 		{
 			m_RigidBody.MoveRotation(Quaternion.Slerp(m_CacheTrans.rotation, Quaternion.LookRotation(direction, Vector3.up), Time.deltaTime * m_RotationSpeed));
 		}

@@ -178,7 +178,7 @@ public class UIMenu : UIController
 		Transform t = m_PanelGroup.transform;
 		// Eases toward the target at a rate of deltaTime*10, so the group never quite lands on it
 		// exactly.
-		t.localPosition = Vector3.Slerp( t.localPosition, new Vector3( m_NextWorldIndex * -1 * m_PanelWidth, 0, 0 ), Time.deltaTime * 10 );
+		t.localPosition = Vector3.Lerp( t.localPosition, new Vector3( m_NextWorldIndex * -1 * m_PanelWidth, 0, 0 ), Time.deltaTime * 10 );
 	}
 
 	public void OnPushMoveRightPanel()

@@ -59,7 +59,7 @@ public class UIPauseAds : MonoBehaviour
 			requested = true;
 			IDictionary jsonData = (IDictionary)Json.Deserialize (www.text);
 
-			if (jsonData ["ads"] != null )
+			if (jsonData != null && jsonData ["ads"] != null )
 			{
 				_Panel.enabled = true;
 				var index = 0;
@@ -98,12 +98,14 @@ public class UIPauseAds : MonoBehaviour
 		yield return www;
 		
 		Texture2D tex = www.texture;
-		if (tex != null)
+		// Only the ad still selected is shown, so a slower earlier download does not replace it.
+		if (tex != null && index == this._Index)
 		{
 			// A failed image download returns an 8x8 placeholder texture.
 			if (tex.width == 8 && tex.height == 8)
 			{
 				//読み込み失敗時の8x8テクスチャは表示しない
+				www.Dispose();
 				yield break;
 			}
 			
@@ -119,6 +121,11 @@ public class UIPauseAds : MonoBehaviour
 	
 	public void OnAddButtonIndex(int index)
 	{
+		// An empty list has nothing to page to.
+		if (this.AdList.Count == 0)
+		{
+			return;
+		}
 		this._Index += index;
 		if (this._Index < 0)
 		{

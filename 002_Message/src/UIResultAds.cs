@@ -46,7 +46,7 @@ public class UIResultAds : MonoBehaviour
         {
             m_requested = true;
             var jsonData = (IDictionary)Json.Deserialize(www.text);
-            if (jsonData["ads"] != null)
+            if (jsonData != null && jsonData["ads"] != null)
             {
                 int index = 0;
 
@@ -73,7 +73,8 @@ public class UIResultAds : MonoBehaviour
         {
             gameObject.SetActive(false);
         }
-        
+
+        www.Dispose();
 	}
 	
 	private IEnumerator requestImage(string iconurl, string title, int index, bool isNew)
@@ -90,6 +91,7 @@ public class UIResultAds : MonoBehaviour
 
 			// An 8x8 texture is treated as a failed image load and gets no button.
 			if(tex.width == 8 && tex.height==8){
+				www.Dispose();
 				yield break;
 			}
 

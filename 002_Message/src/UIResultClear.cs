@@ -102,6 +102,9 @@ public class UIResultClear : UIRetryMenuBase
 			m_BlankStarSprite[0] = serach_sprite_component(target, "Left Sprite (icon_nostar)");
 			m_BlankStarSprite[1] = serach_sprite_component(target, "Center Sprite (icon_nostar)");
 			m_BlankStarSprite[2] = serach_sprite_component(target, "Right Sprite (icon_nostar)");
+			m_StarSprite[0] = serach_sprite_component(target, "Left Sprite (icon_star)");
+			m_StarSprite[1] = serach_sprite_component(target, "Center Sprite (icon_star)");
+			m_StarSprite[2] = serach_sprite_component(target, "Right Sprite (icon_star)");
 		}
 
 		//LINEが入ってないならボタンを非表示
@@ -153,6 +156,15 @@ public class UIResultClear : UIRetryMenuBase
         NGUITools.SetActive(this.m_PanelStar, true);
 
 		m_ScoreLabel.text = score;
+
+		// 順位の数だけ星を点ける
+		for (int i = 0; i < MAX_STAR_NUM; i++)
+		{
+			if (m_StarSprite[i] != null)
+			{
+				NGUITools.SetActive(m_StarSprite[i].gameObject, i < rank);
+			}
+		}
 
 		if (string.IsNullOrEmpty(SaveData.SystemSaveData.UserName) == false)
 		{

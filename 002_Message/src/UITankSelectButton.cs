@@ -32,7 +32,10 @@ public class UITankSelectButton : MonoBehaviour
     {
 		// 車をアンロック状態にする処理
         int tankLevel = -1;
-        CustomSaveData.save_field.unlockStatus.TryGetValue(m_Index, out tankLevel);
+        if(CustomSaveData.save_field.unlockStatus.TryGetValue(m_Index, out tankLevel) == false)
+        {
+            tankLevel = -1;
+        }
         // A stored level of -1 on tank 0 is forced to 0 and written back, so the first tank is
         // always unlocked.
         if(tankLevel == -1 && m_Index == 0)
@@ -52,9 +55,10 @@ public class UITankSelectButton : MonoBehaviour
         m_ButtonStart.SetActive(!isLocked);
         m_ButtonUnlock.SetActive(isLocked);
         m_ButtonUpgrade.SetActive(!isLocked);
-        // levelIndex 10 is clamped to row 9, the last row, and the upgrade button is hidden. Row 9
-        // shows "MAX".
-        if(levelIndex == 10)
+        // levelIndex 10 is clamped to row 9, the last row, shows "MAX" and hides the upgrade
+        // button.
+        bool isMax = levelIndex == 10;
+        if(isMax)
         {
             levelIndex = 9;
             m_ButtonUpgrade.SetActive(false);
@@ -77,7 +81,7 @@ public class UITankSelectButton : MonoBehaviour
 		m_TextTankArmor.text = character.Armor.ToString();
 		// Shown speed is Speed × 4. For example, 25 displays "100 km/h".
 		m_TextTankSpeedVaue.text = (character.Speed * 4.0f) + " km/h";
-		if(levelIndex == 9)
+		if(isMax)
 		{
 			m_TextUpgrade.text = "MAX";
 		}
