@@ -10,13 +10,6 @@ public class JobRoundTests : TestBase
 	static int TimerShown { get { return int.Parse(Hud("Timer")); } }
 	static Enemy[] Enemies { get { return EnemyController.I.gameObject.GetComponentsInChildren<Enemy>(); } }
 
-	// Aims the fire stick at the nearest enemy (they come out at random spots around the generator).
-	static void FireAtTheNearestEnemy()
-	{
-		Vector3 tank = Tank.transform.position;
-		FireAt(Enemies.Select(e => e.transform.position).OrderBy(p => (p - tank).magnitude).First());
-	}
-
 	[Fact]
 	public void Job04_RoundSpawnsTheChosenTankThatDrivesAndFiresUntilTimeUp()
 	{

@@ -309,7 +309,7 @@ public class RuleGameplayTests : TestBase
 		Tank.transform.position = new Vector3(0, 0, 20);
 		for (int i = 0; i < 30 && PlayerController.I.BeatCount == 0; i++)
 		{
-			FireAt(generator.GeneratedEnemy.OrderBy(e => (e.transform.position - Tank.transform.position).magnitude).First().transform.position);
+			FireAtTheNearestEnemy();
 			Run("wait 0.2");
 		}
 		Assert.Equal(1, PlayerController.I.BeatCount);

@@ -85,4 +85,10 @@ public abstract class TestBase : IDisposable
 	protected static void Drive(float x, float z, float seconds) { Run(FormattableString.Invariant($"stick 0 {x} {z}")); Wait(seconds); Run("release 0"); }
 	// Presses the fire stick towards a point on the ground.
 	protected static void FireAt(Vector3 target) { Vector3 aim = (target - Tank.transform.position).normalized; Run(FormattableString.Invariant($"stick 1 {aim.x} {aim.z}")); }
+	// Presses it towards the nearest enemy out (they come out at random spots around their generator).
+	protected static void FireAtTheNearestEnemy()
+	{
+		Vector3 tank = Tank.transform.position;
+		FireAt(EnemyController.I.gameObject.GetComponentsInChildren<Enemy>().Select(e => e.transform.position).OrderBy(p => (p - tank).magnitude).First());
+	}
 }
