@@ -10,7 +10,7 @@ using Xunit;
 public abstract class TestBase : IDisposable
 {
 	protected const string UI = Scenes.UIRootName + "/";
-	protected readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "job-tests-" + Guid.NewGuid().ToString("N"));
+	protected readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 	protected readonly List<string> Lines = new List<string>();
 
 	protected TestBase()

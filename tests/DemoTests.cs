@@ -1,12 +1,12 @@
-// One test a job, played through the host (PLAN.md jobs 21, 22): the art pack's demo menu and its tank demo.
+// Played through the host: the art pack's demo menu and its tank demo.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobDemoTests : TestBase
+public class DemoTests : TestBase
 {
 	[Fact]
-	public void Job21_DemoMenuButtonLoadsItsScene()
+	public void DemoMenuButtonLoadsItsScene()
 	{
 		Boot("demo");
 		Assert.Contains("Texture: MenuBackground", GUI.Drawn);
@@ -19,7 +19,7 @@ public class JobDemoTests : TestBase
 	}
 
 	[Fact]
-	public void Job22_TankDemoDrivesTheTanksForwardThenBack()
+	public void TankDemoDrivesTheTanksForwardThenBack()
 	{
 		Boot("demo");
 		Run("gui Animations Demo Scene");

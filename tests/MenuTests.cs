@@ -1,15 +1,15 @@
-// One test a job, played through the host (PLAN.md jobs 1-3, 11, 13-15, 17, 18, 20): start, title menu, lobby, sound
-// settings, sharing, ranking, web views, save data, labels and the small components.
+// Played through the host: start, title menu, lobby, sound settings, sharing, ranking, web views, save data, labels
+// and the small components.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobMenuTests : TestBase
+public class MenuTests : TestBase
 {
 	static WebViewObject[] WebViews { get { return EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<WebViewObject>()).ToArray(); } }
 
 	[Fact]
-	public void Job01_StartEntersTheTitleMenu()
+	public void StartEntersTheTitleMenu()
 	{
 		Boot();
 		Assert.NotNull(App.UI);
@@ -19,7 +19,7 @@ public class JobMenuTests : TestBase
 	}
 
 	[Fact]
-	public void Job02_TitleMenuCountsItsViewShowsTheHeaderAdSwipesAndQuits()
+	public void TitleMenuCountsItsViewShowsTheHeaderAdSwipesAndQuits()
 	{
 		Boot();
 		Assert.Equal(1, Reloaded().totalViewCountTitle);
@@ -43,7 +43,7 @@ public class JobMenuTests : TestBase
 	}
 
 	[Fact]
-	public void Job03_LobbyUpgradesATankWithPointsAndGoesBack()
+	public void LobbyUpgradesATankWithPointsAndGoesBack()
 	{
 		Saved(points: 1000);
 		ToLobby();
@@ -66,7 +66,7 @@ public class JobMenuTests : TestBase
 	}
 
 	[Fact]
-	public void Job11_SoundSwitchesStopTheMusicAndAreSaved()
+	public void SoundSwitchesStopTheMusicAndAreSaved()
 	{
 		ToTitle();
 		Click("Sound/BGM/Switch");
@@ -85,7 +85,7 @@ public class JobMenuTests : TestBase
 	}
 
 	[Fact]
-	public void Job13_SharingPostsTheMessageToEachService()
+	public void SharingPostsTheMessageToEachService()
 	{
 		Native.InstalledPackages.UnionWith(new[] { "jp.naver.line.android", "com.whatsapp" });
 		Native.GooglePlusSignedIn = true;
@@ -100,7 +100,7 @@ public class JobMenuTests : TestBase
 	}
 
 	[Fact]
-	public void Job14_RankingShowsTheHighScoreAndSendsTheEnteredName()
+	public void RankingShowsTheHighScoreAndSendsTheEnteredName()
 	{
 		lock (ApiServer.RankingReceived) ApiServer.RankingReceived.Clear();
 		Saved(kills: 7);
@@ -123,7 +123,7 @@ public class JobMenuTests : TestBase
 	}
 
 	[Fact]
-	public void Job15_RecommendedAppsOpenInAWebViewWhosePagesOpenLinks()
+	public void RecommendedAppsOpenInAWebViewWhosePagesOpenLinks()
 	{
 		ToTitle();
 		Click("Menu/Button Recommend");
@@ -141,7 +141,7 @@ public class JobMenuTests : TestBase
 	}
 
 	[Fact]
-	public void Job17_ProgressAndSettingsAreKeptForTheNextRun()
+	public void ProgressAndSettingsAreKeptForTheNextRun()
 	{
 		Saved(points: 300);
 		ToTitle();
@@ -160,7 +160,7 @@ public class JobMenuTests : TestBase
 	}
 
 	[Fact]
-	public void Job18_LabelsShowTheMessageData()
+	public void LabelsShowTheMessageData()
 	{
 		Boot();
 		Assert.Equal("Game Start", Text("Menu/Button Start/Label"));
@@ -170,7 +170,7 @@ public class JobMenuTests : TestBase
 	}
 
 	[Fact]
-	public void Job20_HowToPagesPoleAndMiniMapViewport()
+	public void HowToPagesPoleAndMiniMapViewport()
 	{
 		Boot();
 		// UITutorial: the how-to opens at its first page and stops time; each opening shows the next page

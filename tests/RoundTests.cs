@@ -1,17 +1,16 @@
-// One test a job, played through the host (PLAN.md jobs 4-10, 12, 16, 19): the round, enemies, missions, energy,
-// mini map, pause, result, the sound engine, the ad panels and the ex2D touch button. The tutorial round is done
-// (as after a first play), so pausing works.
+// Played through the host: the round, enemies, missions, energy, mini map, pause, result, the sound engine, the ad
+// panels and the ex2D touch button. The tutorial round is done (as after a first play), so pausing works.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobRoundTests : TestBase
+public class RoundTests : TestBase
 {
 	static int TimerShown { get { return int.Parse(Hud("Timer")); } }
 	static Enemy[] Enemies { get { return EnemyController.I.gameObject.GetComponentsInChildren<Enemy>(); } }
 
 	[Fact]
-	public void Job04_RoundSpawnsTheChosenTankThatDrivesAndFiresUntilTimeUp()
+	public void RoundSpawnsTheChosenTankThatDrivesAndFiresUntilTimeUp()
 	{
 		Saved(tank0Level: 2);
 		StartRound();
@@ -37,7 +36,7 @@ public class JobRoundTests : TestBase
 	}
 
 	[Fact]
-	public void Job05_EnemiesComeOutAtAGeneratorAndDieToBulletsForScore()
+	public void EnemiesComeOutAtAGeneratorAndDieToBulletsForScore()
 	{
 		Saved();
 		StartRound();
@@ -58,7 +57,7 @@ public class JobRoundTests : TestBase
 	}
 
 	[Fact]
-	public void Job06_RescueMissionClearsAtTheHeliportWithBonusTime()
+	public void RescueMissionClearsAtTheHeliportWithBonusTime()
 	{
 		Saved();
 		StartRound();
@@ -77,7 +76,7 @@ public class JobRoundTests : TestBase
 	}
 
 	[Fact]
-	public void Job07_EnergyHealsTheTankAndTheNextOneShows()
+	public void EnergyHealsTheTankAndTheNextOneShows()
 	{
 		Saved();
 		StartRound();
@@ -94,7 +93,7 @@ public class JobRoundTests : TestBase
 	}
 
 	[Fact]
-	public void Job08_MiniMapShowsSurvivorsAndEnergiesAroundTheTank()
+	public void MiniMapShowsSurvivorsAndEnergiesAroundTheTank()
 	{
 		Saved();
 		StartRound();
@@ -111,7 +110,7 @@ public class JobRoundTests : TestBase
 	}
 
 	[Fact]
-	public void Job09_PauseMenuStopsTheRoundClosesRetriesAndLeaves()
+	public void PauseMenuStopsTheRoundClosesRetriesAndLeaves()
 	{
 		Saved();
 		StartRound();
@@ -150,7 +149,7 @@ public class JobRoundTests : TestBase
 	}
 
 	[Fact]
-	public void Job10_ResultCountsTheRoundUpAndSavesThePoints()
+	public void ResultCountsTheRoundUpAndSavesThePoints()
 	{
 		Saved();
 		StartRound();
@@ -176,7 +175,7 @@ public class JobRoundTests : TestBase
 	}
 
 	[Fact]
-	public void Job12_MusicFadesBetweenScreensAndEffectsPlay()
+	public void MusicFadesBetweenScreensAndEffectsPlay()
 	{
 		Saved();
 		ToLobby();
@@ -194,7 +193,7 @@ public class JobRoundTests : TestBase
 	}
 
 	[Fact]
-	public void Job16_AdPanelsListTheServersAdsAndOpenThem()
+	public void AdPanelsListTheServersAdsAndOpenThem()
 	{
 		Saved();
 		StartRound();
@@ -217,7 +216,7 @@ public class JobRoundTests : TestBase
 	}
 
 	[Fact]
-	public void Job19_TappingTheHudPauseButtonPauses()
+	public void TappingTheHudPauseButtonPauses()
 	{
 		Saved();
 		StartRound();
