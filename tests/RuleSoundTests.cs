@@ -91,10 +91,10 @@ public class RuleSoundTests : TestBase
 		output = Run("frames 16");
 		Assert.Contains("[sound] play GAME (loop)", output);
 		Assert.Contains("music: TITLE -> GAME", output);
-		Assert.Equal(1, Sound.m_Object.Count(o => o.IsSounKind(Kind.BGM_00)));
+		Assert.Equal(1, Sound.m_Object.Count(o => o.IsSoundKind(Kind.BGM_00)));
 		// with nothing on a channel, a fade starts the music there
 		Assert.True(Sound.FadeBGM("RESULT_BGM", 0.5f, Kind.BGM_02));
-		Assert.True(Sound.m_Object.Single(o => o.IsSoundName("RESULT_BGM")).IsSounKind(Kind.BGM_02));
+		Assert.True(Sound.m_Object.Single(o => o.IsSoundName("RESULT_BGM")).IsSoundKind(Kind.BGM_02));
 		// a free slot told to fade takes the music at once and fades it in
 		SoundObject free = Sound.m_Object.First(o => o.IsReady());
 		Assert.True(free.Fade2BGM("CAR_00", (AudioClip)Resources.Load("Sound/BGM/CAR_00", typeof(AudioClip)), 1f, 0.8f, Kind.BGM_03));
@@ -110,8 +110,8 @@ public class RuleSoundTests : TestBase
 		Sound.PauseAll(true);
 		Assert.Empty(Music);
 		Sound.PauseAll(false);
-		Assert.True(Sound.m_Object.Single(o => o.IsSoundName("TITLE")).IsSounKind(Kind.BGM_00));
-		Assert.True(Sound.m_Object.Single(o => o.IsSoundName("GAME")).IsSounKind(Kind.BGM_01));
+		Assert.True(Sound.m_Object.Single(o => o.IsSoundName("TITLE")).IsSoundKind(Kind.BGM_00));
+		Assert.True(Sound.m_Object.Single(o => o.IsSoundName("GAME")).IsSoundKind(Kind.BGM_01));
 	}
 
 	[Fact]

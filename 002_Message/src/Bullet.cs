@@ -12,7 +12,7 @@ public class Bullet : MonoBehaviour {
 
 	public GameObject m_Effect;
 
-	private bool IsEffectEnable = false;
+	private bool m_IsDestroyed = false;
 	private Transform m_CacheTrans;
 
 	private Vector3 m_InitPosition;
@@ -46,9 +46,9 @@ public class Bullet : MonoBehaviour {
 	
 		// The flag keeps the effect from spawning twice when a collision and the range check land
 		// in the same frame.
-		if( IsEffectEnable == false) {
+		if( m_IsDestroyed == false) {
 			
-			IsEffectEnable = true;
+			m_IsDestroyed = true;
 			if( m_Effect != null) {
 				Instantiate( m_Effect, gameObject.transform.position, Quaternion.Euler( Vector3.zero));
 			}

@@ -16,7 +16,7 @@ public class BulletExplode : MonoBehaviour {
         if (m_EffectHit != null)
         {
             m_EffectHit.SetActive(true);
-            StartCoroutine(_ToDestroy());
+            StartCoroutine(_HideEffectHit());
         }
     }
 
@@ -25,7 +25,7 @@ public class BulletExplode : MonoBehaviour {
 	
 	}
 
-	public IEnumerator _ToDestroy(){
+	public IEnumerator _HideEffectHit(){
 		yield return new WaitForSeconds( 0.2f);
 		if(m_EffectHit != null){
 			m_EffectHit.SetActive(false);

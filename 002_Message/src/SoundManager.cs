@@ -35,8 +35,7 @@ public class SoundManager : Singleton<SoundManager>
         BGM_03,
         MAX_BGM_NUM,
         /// <summary>
-        /// SE shares the value 4 with MAX_BGM_NUM, so code that compares against MAX_BGM_NUM is
-        /// also testing for SE.
+        /// SE shares the value 4 with MAX_BGM_NUM: the SE slot follows the BGM entries.
         /// </summary>
         SE = MAX_BGM_NUM,
 		NUM,
@@ -198,11 +197,9 @@ public class SoundManager : Singleton<SoundManager>
     {
         // Compares against the key's GetHashCode stored by Load. Returns null when nothing
         // matches, and if two keys share a hash the first match found wins.
-        var key = //              ↓ Dictionary<string, SoundSetting>
-                m_BGMs.Where( entry => entry.Value.UniqueNumber == handle )
-                      .Select( entry => entry.Key )
-                      .FirstOrDefault();
-        return key;
+        return m_BGMs.Where( entry => entry.Value.UniqueNumber == handle )
+                     .Select( entry => entry.Key )
+                     .FirstOrDefault();
     }
 
 //=============================================================================
@@ -212,9 +209,8 @@ public class SoundManager : Singleton<SoundManager>
 //=============================================================================
     private SoundSetting GetSoundSetting( string key, SOUND_KIND kind )
     {
-        // MAX_BGM_NUM is the SE kind, so effects are looked up in m_SEs and every BGM channel
-        // looks in m_BGMs.
-        if( SOUND_KIND.MAX_BGM_NUM == kind )
+        // Effects are looked up in m_SEs and every BGM channel looks in m_BGMs.
+        if( SOUND_KIND.SE == kind )
         {
             if( false == m_SEs.ContainsKey( key ) )
             {
@@ -359,7 +355,7 @@ public class SoundManager : Singleton<SoundManager>
         {
 			// Only the first slot of this kind is told to fade; it swaps to the new clip when its
 			// fade-out ends.
-			if( true == m_Object[ i ].IsSounKind( kind ) )
+			if( true == m_Object[ i ].IsSoundKind( kind ) )
 			{
 				return m_Object[ i ].Fade2BGM( key, setting.Clip, fadeTime, setting.Volume, kind );
 			}
@@ -404,7 +400,7 @@ public class SoundManager : Singleton<SoundManager>
 
         for( int i = 0; i < m_Object.Length; ++i )
         {
-            if( true == m_Object[ i ].IsSounKind( kind )
+            if( true == m_Object[ i ].IsSoundKind( kind )
             &&  true == m_Object[ i ].IsSoundName( key  ) )
             {
                  return m_Object[ i ].Stop( kind, fadeTime );
@@ -445,7 +441,7 @@ public class SoundManager : Singleton<SoundManager>
 
         for( int i = 0; i < m_Object.Length; ++i )
         {
-            if( true == m_Object[ i ].IsSounKind( kind )
+            if( true == m_Object[ i ].IsSoundKind( kind )
             &&  true == m_Object[ i ].IsSoundName( key  ) )
             {
                  m_Object[ i ].Pause( pause );
@@ -480,7 +476,7 @@ public class SoundManager : Singleton<SoundManager>
         }
 
         // 変わりのSEを取得
-        SoundSetting setting = GetSoundSetting( key, SOUND_KIND.MAX_BGM_NUM );
+        SoundSetting setting = GetSoundSetting( key, SOUND_KIND.SE );
         if( null == setting )
         {
             return 0;
@@ -505,7 +501,7 @@ public class SoundManager : Singleton<SoundManager>
         }
 
         // A negative volume (the default) takes the loaded volume.
-        if( false == soundObj.Play( SOUND_KIND.MAX_BGM_NUM, key, setting.Clip, fadeTime, ( volume < 0.0f ) ? setting.Volume : volume, loop ) )
+        if( false == soundObj.Play( SOUND_KIND.SE, key, setting.Clip, fadeTime, ( volume < 0.0f ) ? setting.Volume : volume, loop ) )
         {
             return 0;
         }
@@ -552,7 +548,7 @@ public class SoundManager : Singleton<SoundManager>
 
         // Only stops the slot if it holds an effect; a music handle passed here is left playing
         // but true is still returned.
-        temp.Stop( SOUND_KIND.MAX_BGM_NUM, fade );
+        temp.Stop( SOUND_KIND.SE, fade );
 
         return true;
     }
@@ -666,7 +662,7 @@ public class SoundManager : Singleton<SoundManager>
 
             if( true == temp.IsSoundName( str ) )
             {
-                temp.Stop( SOUND_KIND.MAX_BGM_NUM , fade );
+                temp.Stop( SOUND_KIND.SE , fade );
             }           
         }
     }

@@ -214,7 +214,7 @@ public class SoundObject
         return false;
     }
 
-    public bool IsSounKind( SoundManager.SOUND_KIND kind )
+    public bool IsSoundKind( SoundManager.SOUND_KIND kind )
     {
         if( m_SoundKind == kind )
         {
@@ -314,7 +314,7 @@ public class SoundObject
         }
 
         // ループしないSEはワンショット再生する
-        if( kind == SoundManager.SOUND_KIND.MAX_BGM_NUM && false == loop )
+        if( kind == SoundManager.SOUND_KIND.SE && false == loop )
         {
             m_OneShotFlag = true;
             m_PlayTime = 0.0f;
@@ -341,7 +341,7 @@ public class SoundObject
             return false;
         }
 
-        if( false == IsSounKind( kind ) )
+        if( false == IsSoundKind( kind ) )
         {
             return false;
         }
@@ -442,7 +442,7 @@ public class SoundObject
 
         // A free slot, or a busy slot of another kind (freed first), takes this music right away.
         if ( true == IsReady() 
-        ||   false == IsSounKind( kind )
+        ||   false == IsSoundKind( kind )
            )
         {
             Release();

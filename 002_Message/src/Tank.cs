@@ -18,7 +18,7 @@
  	private bool m_IsActive = false;
 
 
- 	private static float EMIT_SPARCLE_DETLTA 	= 0.1f;
+ 	private static float EMIT_SPARCLE_DELTA 	= 0.1f;
  	/// <summary>
  	/// Just under 0.1 so that wall scratches never pass the "damage &gt; DAMAGE_SCRATCH" test and
  	/// never flash red or shake the camera.
@@ -257,7 +257,7 @@
  	public void EmitSparcle(Vector3 position)
  	{
  		// At most one spark, scratch and sound per 0.1 s, however many contact frames occur.
- 		if(Time.time - m_TimeEmitSparcle > EMIT_SPARCLE_DETLTA)
+ 		if(Time.time - m_TimeEmitSparcle > EMIT_SPARCLE_DELTA)
  		{
  			m_TimeEmitSparcle = Time.time;
  			Damage(DAMAGE_SCRATCH);
@@ -411,7 +411,7 @@
 
  	void Update()
  	{
- 		Bullet();
+ 		Fire();
  	}
 
  	void FixedUpdate()
@@ -434,7 +434,7 @@
  		m_RigidBody.AddForce(Vector3.up*1000);
  	}
 
-	private void Bullet()
+	private void Fire()
 	{
 		if(m_EmitDirection == Vector3.zero)
 			return;
