@@ -162,12 +162,12 @@ public class Enemy : CharacterBase {
 		return __ragdoll;
 	}
 
-	public void Damage( Vector3 Force) {
+	public void Damage( Vector3 velocity) {
 		
 		GameObject __ragdoll = CreateRagDoll();
 		Transform __root = __ragdoll.transform.FindChild( "biped");
 		// Horizontal push is the given velocity times 1000; vertical is always 10000.
-		Vector3 __velocity = Force * 1000;
+		Vector3 __velocity = velocity * 1000;
 		__velocity.y = 10000f;
 		__root.rigidbody.AddForce(__velocity);
 

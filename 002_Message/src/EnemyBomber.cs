@@ -30,7 +30,6 @@ public class EnemyBomber : Enemy {
 		if (collision.gameObject.layer == LayerMaskDef.PlayerBullet)
 		{
 
-			var _bullet = collision.gameObject.GetComponent<Bullet>();
 			Singleton<SoundManager>.I.PlaySE("HIT");
 			// One bullet destroys it regardless of health, also counted as a kill.
 			ToDestroy();

@@ -94,15 +94,8 @@ public class EnemyController:Singleton<EnemyController> {
 	/// <returns></returns>
 	public Enemy GetHeadBoss()
 	{
-		Enemy __temp = null;
-
 		// Returns the first boss in list order, or null when there is none.
-		__temp = Enemies.Find( c => ( c.IsBoss == true));
-		if(__temp != null){
-			return  __temp;
-		}
-
-		return null;
+		return Enemies.Find( c => ( c.IsBoss == true));
 	}
 
 	[SerializeField]
@@ -121,10 +114,10 @@ public class EnemyController:Singleton<EnemyController> {
 	#region スケルトン追加メソッド
 	public GameObject GetSkeltonObj(ENEMY_ID _skeltonID){
 		GameObject _obj;
-		int toint = (int)_skeltonID;
+		int index = (int)_skeltonID;
 		// Ids out of range fall back to index 0, so Skeltons must not be empty.
-		if(toint >= 0 && toint < Skeltons.Length){
-			_obj = Skeltons[toint];
+		if(index >= 0 && index < Skeltons.Length){
+			_obj = Skeltons[index];
 		}
 		else{
 			_obj = Skeltons[(int)ENEMY_ID.DEFAULT];

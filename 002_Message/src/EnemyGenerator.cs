@@ -140,22 +140,22 @@ public class EnemyGenerator : MonoBehaviour
 		
 		genaratePos = new Vector3(m_CacheTrans.position.x,GENERATE_YPOS,m_CacheTrans.position.z);
 
-		var gameObject = (GameObject)Instantiate(
+		var boss = (GameObject)Instantiate(
 	                            Singleton<EnemyController>.GetInstance().GetBossObj(m_BossIndex),
 		                        genaratePos,
                                 Quaternion.identity);
-		var obj = gameObject.GetComponent<Enemy>();
-        obj.IsBoss = true;
-        obj.Generator = this;
-        EnemyController.I.BossObject = gameObject;
+		var enemy = boss.GetComponent<Enemy>();
+        enemy.IsBoss = true;
+        enemy.Generator = this;
+        EnemyController.I.BossObject = boss;
 		
-		gameObject.transform.parent = EnemyController.I.CacheTrans;
+		boss.transform.parent = EnemyController.I.CacheTrans;
 		
 		m_GenerateTime = Time.time;
 		
 		// Tracking the boss here blocks further spawns from this generator until the boss is
 		// removed.
-		m_GeneratedEnemy.Add(gameObject);
+		m_GeneratedEnemy.Add(boss);
 	}
 	
 	public void GenerateEnemy()
@@ -175,23 +175,21 @@ public class EnemyGenerator : MonoBehaviour
 			
 			// The shuffle puts each member of a wave at a different offset, so no two members
 			// share a spot.
-			var GeneratePos = shuffle[i] + m_CacheTrans.position;
-			
-			var position = GeneratePos;
+			var position = shuffle[i] + m_CacheTrans.position;
 			//エネミー生成
-			var gameObject = Instantiate(Singleton<EnemyController>.GetInstance().GetSkeltonObj(enemyid),
+			var enemyObject = Instantiate(Singleton<EnemyController>.GetInstance().GetSkeltonObj(enemyid),
 		                    				position,
                                             Quaternion.identity) as GameObject;
 			//ライフ表示用に生成した敵を保存しておく
-			m_GeneratedEnemy.Add(gameObject);
-			var obj = gameObject.GetComponent<Enemy>();
-			obj.CacheTrans.parent = EnemyController.I.CacheTrans;
-			obj.Generator = this;
+			m_GeneratedEnemy.Add(enemyObject);
+			var enemy = enemyObject.GetComponent<Enemy>();
+			enemy.CacheTrans.parent = EnemyController.I.CacheTrans;
+			enemy.Generator = this;
 
 			//影
-			GameObject Shadow =(GameObject)Instantiate(Singleton<EnemyController>.GetInstance().getShadowObj(), position, Quaternion.identity);
-			Shadow.transform.parent = EnemyController.I.transform;
-			Shadow.GetComponent<global::Shadow>().Init(gameObject);
+			GameObject shadow =(GameObject)Instantiate(Singleton<EnemyController>.GetInstance().getShadowObj(), position, Quaternion.identity);
+			shadow.transform.parent = EnemyController.I.transform;
+			shadow.GetComponent<Shadow>().Init(enemyObject);
 
 			// A mini tank ends the wave at once, so it is the last enemy spawned in that wave.
 			if (enemyid == EnemyController.ENEMY_ID.MINITANK) {

@@ -50,8 +50,7 @@ public class EnemyRagDoll : MonoBehaviour
 		bool IsCheck = true;
 		float times = 0;
 		while(IsCheck){
-			float td = Time.deltaTime;	
-			times += td;
+			times += Time.deltaTime;
 
 			if(times >= timelimit)
 			{

@@ -49,7 +49,6 @@ public class GameController : GameControllerBase
 		get{ return instance; }
 	}
 
-	[SerializeField]
 	public void ChangeState( STATE state )
 	{
 		m_StateManager.Change( state );

@@ -92,7 +92,7 @@ public class GameUI : Singleton<GameUI>
 		m_MissionStatusText.gameObject.SetActive(false);
 	}
 
-	public void ShowResucueCount(int count)
+	public void ShowRescueCount(int count)
 	{
 		m_RescueCountText.text = count + App.UI.GetGameMessage("SUCCESS_RESCUE");
 		m_RescueCountText.gameObject.SetActive(true);

@@ -74,7 +74,7 @@ public class MiniMap : MonoBehaviour
 			{
 				if(!hostage.gameObject.activeSelf) continue;
 				
-				Vector3 t = (Vector2)new Vector2 (MAP_DISTANCE, -1* MAP_DISTANCE) + (hostage.CacheTrans.position - playerPos).ConvertXZToVector2XY() * ZOOM;
+				Vector3 t = new Vector2 (MAP_DISTANCE, -1* MAP_DISTANCE) + (hostage.CacheTrans.position - playerPos).ConvertXZToVector2XY() * ZOOM;
 				// Targets outside the square map are skipped and take no pool dot.
 				if( t.x < 0 || t.x > MAP_DISTANCE * 2 ) continue;
 				if( t.y < -2 * MAP_DISTANCE || t.y > 0 ) continue;
@@ -94,7 +94,7 @@ public class MiniMap : MonoBehaviour
 				if( poolIndex == m_PoolDotCount ) break;
 				if(!energy.gameObject.activeSelf) continue;
 				
-				Vector3 t = (Vector2)new Vector2 (MAP_DISTANCE, -1* MAP_DISTANCE) + (energy.CacheTrans.position - playerPos).ConvertXZToVector2XY() * ZOOM;
+				Vector3 t = new Vector2 (MAP_DISTANCE, -1* MAP_DISTANCE) + (energy.CacheTrans.position - playerPos).ConvertXZToVector2XY() * ZOOM;
 				if( t.x < 0 || t.x > MAP_DISTANCE * 2 ) continue;
 				if( t.y < -2 * MAP_DISTANCE || t.y > 0 ) continue;
 				exSprite dot = m_DotList[poolIndex];
@@ -108,7 +108,7 @@ public class MiniMap : MonoBehaviour
 			
 			// Heliport
 			{
-				Vector3 t = (Vector2)new Vector2 (MAP_DISTANCE, MAP_DISTANCE * -1) + (MissionController.I.Heliport.position - playerPos).ConvertXZToVector2XY() * ZOOM;
+				Vector3 t = new Vector2 (MAP_DISTANCE, MAP_DISTANCE * -1) + (MissionController.I.Heliport.position - playerPos).ConvertXZToVector2XY() * ZOOM;
 				if( t.x < 0 || t.x > MAP_DISTANCE * 2) {
 					m_Heliport.enabled = false;
 				}

@@ -46,8 +46,8 @@ public class MissionController : Singleton<MissionController>
 	
 	public void CountUpZombie()
 	{
-		// MissionType 1 counts non-tank kills; 0 is rescues, 2 is bosses.
-		if(CurrentMission.MissionType == 1)
+		// A rush mission counts non-tank kills.
+		if(CurrentMission.MissionType == (int)MissionTypeDef.RUSH)
 		{
 			m_CurrentAmount++;
 			GameUI.I.SetMissionStatusText(GetMissionLeftText());
@@ -72,12 +72,12 @@ public class MissionController : Singleton<MissionController>
 	
 	public void CountUpRescue()
 	{
-		if(CurrentMission.MissionType == 0)
+		if(CurrentMission.MissionType == (int)MissionTypeDef.RESCUE)
 		{
 			PlayerController.I.RescueCount ++;
 			m_CurrentAmount++;
 			
-			GameUI.I.ShowResucueCount(m_CurrentAmount);
+			GameUI.I.ShowRescueCount(m_CurrentAmount);
 			GameUI.I.HideMissionStatus();
 			
 			// Rescue missions advance the level by the player's running rescue total, not by this
@@ -93,14 +93,14 @@ public class MissionController : Singleton<MissionController>
 		}
 	}
 	
-	public bool IsRecued()
+	public bool IsRescued()
 	{
 		return m_CurrentAmount >= CurrentMission.Amount;
 	}
 	
 	public void CountUpBoss()
 	{
-		if(CurrentMission.MissionType == 2)
+		if(CurrentMission.MissionType == (int)MissionTypeDef.BOSS)
 		{
 			m_CurrentAmount++;
 			GameUI.I.SetMissionStatusText(GetMissionLeftText());
@@ -158,7 +158,7 @@ public class MissionController : Singleton<MissionController>
 				GameUI.I.ShowTutorialMessage("TUTORIAL_04", null, () => {
 					StartCoroutine(_ShowTutorial05());
 				});
-			};
+			}
 		});
 	}
 	
@@ -174,15 +174,15 @@ public class MissionController : Singleton<MissionController>
 	
 	public string GetMissionText()
 	{
-		if(CurrentMission.MissionType == 0)
+		if(CurrentMission.MissionType == (int)MissionTypeDef.RESCUE)
 		{
 			return string.Format(App.UI.GetGameMessage("MISSION_0"), CurrentMission.Amount);
 		}
-		else if(CurrentMission.MissionType == 1)
+		else if(CurrentMission.MissionType == (int)MissionTypeDef.RUSH)
 		{
 			return string.Format(App.UI.GetGameMessage("MISSION_1"), CurrentMission.Amount);
 		}
-		else if(CurrentMission.MissionType == 2)
+		else if(CurrentMission.MissionType == (int)MissionTypeDef.BOSS)
 		{
 			return App.UI.GetGameMessage("MISSION_2");
 		}

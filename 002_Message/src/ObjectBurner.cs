@@ -41,7 +41,7 @@ public class ObjectBurner : MonoBehaviour
 	
 	private IEnumerator ToExplode()
 	{
-		Renderer[] renders = gameObject.GetComponentsInChildren<MeshRenderer>() as Renderer[];
+		Renderer[] renders = gameObject.GetComponentsInChildren<MeshRenderer>();
 		foreach(var render in renders)
 		{
 			render.material = m_MaterialBurn;

@@ -18,8 +18,7 @@ public class effectClear : MonoBehaviour {
 		bool IsCheck = true;
 		
 		while(IsCheck){	
-			float td = Time.deltaTime;
-			times += td;
+			times += Time.deltaTime;
 			
 			if(times >= timelimit){
 				toDestroy();	
