@@ -42,7 +42,7 @@ public class EX2D_GUIController : MonoBehaviour
 	
 	protected bool IsMoving()
 	{
-		return (currentState == State.Opening || currentState == State.Closing) ? true : false;
+		return currentState == State.Opening || currentState == State.Closing;
 	}
 	
 	void Awake () 
@@ -94,7 +94,7 @@ public class EX2D_GUIController : MonoBehaviour
 		//Check Mobile
 		if(Input.touchCount > 0)
 		{
-			aInputPosition = (Vector3)Input.GetTouch(0).position;
+			aInputPosition = Input.GetTouch(0).position;
 			aInputPhaseMain = Input.GetTouch(0).phase;
 		}
 		//Check PC
@@ -131,9 +131,7 @@ public class EX2D_GUIController : MonoBehaviour
 			if(Physics.Raycast(ray , out hitInfo , 1000f , GUILayerMask.value))
 			{
 				EX2D_Button tempButton = hitInfo.collider.gameObject.GetComponent<EX2D_Button>();
-				// The casts to Object use Unity's overloaded null check, which also catches
-				// destroyed objects.
-				if((Object)tempButton != null)
+				if(tempButton != null)
 				{
 					mBeginInputButton = tempButton.name;
 					mPressedButton = tempButton;
@@ -147,7 +145,7 @@ public class EX2D_GUIController : MonoBehaviour
 
 					// Only buttons whose callback object has the same name as this panel get touch
 					// callbacks, so other panels' buttons stay silent here.
-					if((Object)mPressedButton.CallBackClass != null && ((Object)mPressedButton.CallBackClass).name == ((Object)gameObject).name)
+					if(mPressedButton.CallBackClass != null && mPressedButton.CallBackClass.name == gameObject.name)
 						mPressedButton.OnTouchBeganCallBack();
 				}
 			}
@@ -165,9 +163,7 @@ public class EX2D_GUIController : MonoBehaviour
 		else if(aInputPhaseMain == TouchPhase.Ended)
 		{
 			// A subclass can return false from OnTouchEnded to cancel the click.
-			bool isCheck = OnTouchEnded();
-			
-			if(isCheck)
+			if(OnTouchEnded())
 			{
 				//Raycast to check input
 				Ray ray = GUICamera.ScreenPointToRay(aInputPosition);
@@ -180,8 +176,8 @@ public class EX2D_GUIController : MonoBehaviour
 					// the one first pressed, and only while no open or close transition is
 					// running.
 					if( endInputButton != null && endInputButton.name == mBeginInputButton &&
-						(Object)endInputButton.CallBackClass != null && IsMoving() != true && endInputButton.enabled &&
-						((Object)endInputButton.CallBackClass).name == ((Object)gameObject).name)
+						endInputButton.CallBackClass != null && IsMoving() != true && endInputButton.enabled &&
+						endInputButton.CallBackClass.name == gameObject.name)
 						{
 							endInputButton.InvokeCallBack();
 						}
@@ -189,7 +185,7 @@ public class EX2D_GUIController : MonoBehaviour
 			}
 			
 			//ボタンを開始した際に大きさを変えていた場合は小さいサイズに戻す
-			if( ((Object)mPressedButton != null) && (mPressedButton.ButtonScaleEnable))
+			if( (mPressedButton != null) && (mPressedButton.ButtonScaleEnable))
 			{
 				// Back to the scale the button had when it was pressed.
 				mPressedButton.gameObject.transform.localScale = mPressedButtonScale;

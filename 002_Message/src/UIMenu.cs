@@ -293,7 +293,6 @@ public class UIMenu : UIController
 	{
 		OnButtonPush(delegate()
 			{
-				string bgmKey = App.GameControl.MenuBGM_Key;
 				App.UI.FadeOut(delegate()
 				{
 					App.State.Change(ApplicationManager.STATE.ROBBY);

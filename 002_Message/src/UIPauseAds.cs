@@ -111,7 +111,7 @@ public class UIPauseAds : MonoBehaviour
 			
 			AdTexture.gameObject.SetActive (true);
 			Text.gameObject.SetActive (true);
-			AdTexture.mainTexture = tex as Texture;
+			AdTexture.mainTexture = tex;
 			AdTexture.SetDimensions (370, 174);
 			Text.text = AdList [index].title;
 		}
@@ -119,14 +119,14 @@ public class UIPauseAds : MonoBehaviour
 		www.Dispose();
 	}
 	
-	public void OnAddButtonIndex(int index)
+	public void OnAddButtonIndex(int step)
 	{
 		// An empty list has nothing to page to.
 		if (this.AdList.Count == 0)
 		{
 			return;
 		}
-		this._Index += index;
+		this._Index += step;
 		if (this._Index < 0)
 		{
 			// Wraps around, so going back from 0 lands on the last item and going forward from the

@@ -141,7 +141,7 @@ public class UIResult : UIRetryMenuBase
 	/// </summary>
 	private void CountUpText(UILabel label, float toValue, float duration)
 	{
-		iTween.ValueTo(label.gameObject, iTween.Hash("from", (float)0.0f, "to", (float)toValue, "time", duration, "onupdate", (System.Action<float>)((c) =>
+		iTween.ValueTo(label.gameObject, iTween.Hash("from", 0.0f, "to", toValue, "time", duration, "onupdate", (System.Action<float>)((c) =>
 		{
 		    label.text = ((int)c).ToString();
 		})));
@@ -166,7 +166,7 @@ public class UIResult : UIRetryMenuBase
 		var countUnlockedTanks = 0;
 		
 		//アンロック状況を確認
-		var isAnyUnlocked = false;		
+		var isAnyUpgraded = false;		
 		
 		// Key 0 is never counted as an unlocked tank; an entry of -1 marks a locked tank, 0 or
 		// more an unlocked one.
@@ -180,11 +180,11 @@ public class UIResult : UIRetryMenuBase
 			// Any tank, key 0 included, with a status above 0 has been upgraded at least once.
 			if (0 < CustomSaveData.save_field.unlockStatus[key])
 			{
-				isAnyUnlocked = true;
+				isAnyUpgraded = true;
 			}
 		}
 
-		if (isAnyUnlocked == true)
+		if (isAnyUpgraded == true)
 		{
 			GooglePlayGameService.GetInstance().UnlockAchievement("ACHIEVEMENT_ID_04", 100f);
 		}

@@ -45,7 +45,7 @@ public class UIResultClear : UIRetryMenuBase
 		Transform target = parent.FindChild("Panel Rank");
 		if (target != null)
 		{
-			m_PanelRank = target.gameObject.gameObject;
+			m_PanelRank = target.gameObject;
 			if (m_PanelRank != null)
 			{
 				Transform temp = m_PanelRank.transform.FindChild("Label Rank");
@@ -79,7 +79,7 @@ public class UIResultClear : UIRetryMenuBase
 			}
 		}
 
-		System.Func<Transform, string, UISprite> serach_sprite_component = (parent_object, obj_name) =>
+		System.Func<Transform, string, UISprite> search_sprite_component = (parent_object, obj_name) =>
 		{
 			if (parent_object == null)
 			{
@@ -99,12 +99,12 @@ public class UIResultClear : UIRetryMenuBase
 			m_PanelStar = target.gameObject;
 			
 			// Any of these slots may be null when the panel or the named sprite is missing.
-			m_BlankStarSprite[0] = serach_sprite_component(target, "Left Sprite (icon_nostar)");
-			m_BlankStarSprite[1] = serach_sprite_component(target, "Center Sprite (icon_nostar)");
-			m_BlankStarSprite[2] = serach_sprite_component(target, "Right Sprite (icon_nostar)");
-			m_StarSprite[0] = serach_sprite_component(target, "Left Sprite (icon_star)");
-			m_StarSprite[1] = serach_sprite_component(target, "Center Sprite (icon_star)");
-			m_StarSprite[2] = serach_sprite_component(target, "Right Sprite (icon_star)");
+			m_BlankStarSprite[0] = search_sprite_component(target, "Left Sprite (icon_nostar)");
+			m_BlankStarSprite[1] = search_sprite_component(target, "Center Sprite (icon_nostar)");
+			m_BlankStarSprite[2] = search_sprite_component(target, "Right Sprite (icon_nostar)");
+			m_StarSprite[0] = search_sprite_component(target, "Left Sprite (icon_star)");
+			m_StarSprite[1] = search_sprite_component(target, "Center Sprite (icon_star)");
+			m_StarSprite[2] = search_sprite_component(target, "Right Sprite (icon_star)");
 		}
 
 		//LINEが入ってないならボタンを非表示
