@@ -10,12 +10,12 @@ public class AppStateFortuneTelling : State<ApplicationManager>
 	
 	public override void OnEnter()
 	{
-		string protrait = "portrait";
+		string orientation = "portrait";
 		if(App.GameControl.LandscapeMode){
-			protrait = "landscape";
+			orientation = "landscape";
 		}
 
-		m_WebView = App.CreateWebView(Property.ApiUrl + "ads/fortune?lang=" + ApplicationManager.CurrentLangQuery + "&app="+Property.BundleIdentifier + "&window="+protrait + "&market=" + GameControllerBase.MarketName(), OnEvent, true);
+		m_WebView = App.CreateWebView(Property.ApiUrl + "ads/fortune?lang=" + ApplicationManager.CurrentLangQuery + "&app="+Property.BundleIdentifier + "&window="+orientation + "&market=" + GameControllerBase.MarketName(), OnEvent, true);
 		
 		if(m_WebView != null)
 		{

@@ -46,12 +46,12 @@ public class ApplicationManager : Singleton<ApplicationManager>
 	{
 
 		// The leading space builds the name "UI Root (2D) Portrait" or "UI Root (2D) Landscape".
-		string protrait = " Portrait";
+		string orientation = " Portrait";
 		if(App.GameControl.LandscapeMode){
-			protrait = " Landscape";
+			orientation = " Landscape";
 		}
 
-		GameObject ui = GameObject.Find("UI Root (2D)" + protrait);
+		GameObject ui = GameObject.Find("UI Root (2D)" + orientation);
 		// If no matching root is found, UI stays null and every App.UI caller has to cope with
 		// that.
 		if(ui != null)

@@ -1,10 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// NONE is 0, so a default DIALOG_BUTTON means nothing was pressed; MAX follows the last real
+/// button and equals the button count plus one.
+/// </summary>
 public enum DIALOG_BUTTON {
-	/// <summary>
-	/// NONE is 0, so a default DIALOG_BUTTON means nothing was pressed; MAX follows the last real
-	/// button and equals the button count plus one.
-	/// </summary>
 	NONE = 0,
 	OK,
 	YES,

@@ -52,8 +52,7 @@ public static class SerializeHelper
         MemoryStream memStream = new MemoryStream(Convert.FromBase64String(saveData));
 
         // Throws if the stored object is not a T. Malformed Base64 throws FormatException.
-        T retData = (T)binFormatter.Deserialize(memStream);
-        return retData;
+        return (T)binFormatter.Deserialize(memStream);
     }
 
     /// <summary>

@@ -2,12 +2,12 @@ using UnityEngine;
 
 namespace AnimationOrTween
 {
+	/// <summary>
+	/// Values are -1, 0 and 1, so a direction can be used as a sign or compared with
+	/// DisableCondition values of the same number.
+	/// </summary>
 	public enum Direction
 	{
-		/// <summary>
-		/// Values are -1, 0 and 1, so a direction can be used as a sign or compared with
-		/// DisableCondition values of the same number.
-		/// </summary>
 		Reverse = -1,
 		Toggle = 0,
 		Forward = 1,

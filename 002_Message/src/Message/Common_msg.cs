@@ -2,13 +2,13 @@ namespace Message
 {
 	// MessageDataに登録する共通メッセージ定義.
 	// ExcelMessageDataを見て記述する.
+	/// <summary>
+	/// Values run from 0 in declaration order and must follow the rows of the message data in
+	/// the same order; inserting, removing or reordering a key shifts every later key onto
+	/// another text.
+	/// </summary>
 	public enum Common_msg {
 		
-		/// <summary>
-		/// Values run from 0 in declaration order and must follow the rows of the message data in
-		/// the same order; inserting, removing or reordering a key shifts every later key onto
-		/// another text.
-		/// </summary>
 		GAMESTART										, // ゲームスタート
 		STAGECLEAR										, // ステージクリア
 		RECOMMENDAPP									, // おすすめ.

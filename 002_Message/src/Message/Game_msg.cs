@@ -1,12 +1,12 @@
 namespace Message
 {
 	// ExcelMessageDataを見て記述する.
+	/// <summary>
+	/// Numbered from 0 like Common_msg, so it is a separate index space and must match its own
+	/// message data in order.
+	/// </summary>
 	public enum Game_msg {
 		
-		/// <summary>
-		/// Numbered from 0 like Common_msg, so it is a separate index space and must match its own
-		/// message data in order.
-		/// </summary>
 		GAME_TITLE                                 	, // ゲームタイトル
 		SNS_HASH_TAG                               	, // SNSハッシュタグ
 		ANDROID_URL                                	, // AndroidのURL
@@ -39,9 +39,6 @@ namespace Message
 		SNS_HONOR										, // 名誉のオーナー
 		LAUNCH											, // 発進!!
 
-		/// <summary>
-		/// The name is kept as spelled; renaming it changes every reference to this key.
-		/// </summary>
 		RESUCUED										, // 避難数
 
 		TOTAL_BP										, // 収益
