@@ -43,7 +43,7 @@ public class EnemyGenerator : MonoBehaviour
 		new Vector3(5,0,-5),
 	};
 	
-	private Vector3 genaratePos;
+	private Vector3 generatePos;
 	/// <summary>
 	/// Enemies still alive from this generator. Any entry blocks a new spawn, so enemies must be
 	/// removed through RemoveFromEnemy when they go.
@@ -138,11 +138,11 @@ public class EnemyGenerator : MonoBehaviour
 		
 		GameUI.I.ShowWarning();
 		
-		genaratePos = new Vector3(m_CacheTrans.position.x,GENERATE_YPOS,m_CacheTrans.position.z);
+		generatePos = new Vector3(m_CacheTrans.position.x,GENERATE_YPOS,m_CacheTrans.position.z);
 
 		var boss = (GameObject)Instantiate(
 	                            Singleton<EnemyController>.GetInstance().GetBossObj(m_BossIndex),
-		                        genaratePos,
+		                        generatePos,
                                 Quaternion.identity);
 		var enemy = boss.GetComponent<Enemy>();
         enemy.IsBoss = true;
